@@ -1,0 +1,8 @@
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+
+    /// <summary>
+    /// Receives a turn-based match and whether to launch it immediately.
+    /// </summary>
+    public delegate void MatchDelegate(TurnBasedMatch match, bool shouldAutoLaunch);
+}
