@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Example
+{
+    public static class MainScene
+    {
+        public static void Build() { Example.Build.Camera(); }
+    }
+}

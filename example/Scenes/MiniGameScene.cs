@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Example
+{
+    public static class MiniGameScene
+    {
+        public static void Build() { Example.Build.Camera(); }
+    }
+}
