@@ -33,6 +33,8 @@ namespace Example
             clock.Restart();
             gameTime = 0;
             Engine.LoadScene(scene);
+            // The first frame runs the scene's Starts, as a player sees the scene before touching it.
+            Frame();
         }
 
         public void Run(TextReader input)

@@ -91,21 +91,25 @@ namespace Example
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    if (!typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType)) continue;
+                    var kind = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                    // Colliders are what a touch found at run time, not scene objects.
+                    if (!typeof(UnityEngine.Object).IsAssignableFrom(kind) || typeof(Collider2D).IsAssignableFrom(kind)) continue;
                     object current = f.GetValue(script);
                     if (current is UnityEngine.Object o && o != null) continue;
                     if (current is Array a && a.Length > 0) continue;
                     bool off = inactive.Contains(f.Name);
+                    // Two scripts may name a field alike: the second one's objects get its type as prefix.
+                    string name = Engine.Objects.Any(o => o.name == f.Name || o.name == f.Name + "0") ? script.GetType().Name + "." + f.Name : f.Name;
                     if (f.FieldType.IsArray)
                     {
                         if (sizes == null || !sizes.TryGetValue(f.Name, out int n))
                             throw new InvalidOperationException(script.GetType().Name + "." + f.Name + " needs a size");
                         var element = f.FieldType.GetElementType();
                         var array = Array.CreateInstance(element, n);
-                        for (int i = 0; i < n; i++) array.SetValue(Make(element, f.Name + i, off), i);
+                        for (int i = 0; i < n; i++) array.SetValue(Make(element, name + i, off), i);
                         f.SetValue(script, array);
                     }
-                    else f.SetValue(script, Make(f.FieldType, f.Name, off));
+                    else f.SetValue(script, Make(f.FieldType, name, off));
                 }
         }
 
