@@ -28,6 +28,8 @@ namespace Example
         {
             Engine.Reset();
             ObscuredPrefs.FilePath = prefsFile;
+            // Saved games (the cloud) live next to the prefs file unless PLAYGAMES_SAVES names a folder.
+            GooglePlayGames.PlayGamesPlatform.SavedGamesFolder = Environment.GetEnvironmentVariable("PLAYGAMES_SAVES") ?? prefsFile + ".saves";
             Scenes.RegisterAll();
             setup?.Invoke();
             clock.Restart();
@@ -79,7 +81,8 @@ namespace Example
         public void Wait(float seconds)
         {
             int frames = (int)Math.Round(seconds / FrameTime);
-            for (int i = 0; i < frames && !Application.quitRequested; i++) Frame();
+            // The console player stops at a quit; tests (unpaced) step on and read the flag.
+            for (int i = 0; i < frames && !(speed > 0 && Application.quitRequested); i++) Frame();
         }
 
         /// <summary>Calls a method of the live component of that type, as a UI button's persistent call does.</summary>
@@ -93,8 +96,14 @@ namespace Example
             if (component == null) { Console.WriteLine("no live " + typeName); return null; }
             var method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1));
+            // A script's own call (e.g. a monster's) may pass several arguments: space-separated, a Vector2 as x,y.
+            string[] several = arg?.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            if (method == null && several?.Length > 1)
+                method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == several.Length);
+            else several = arg == null ? null : new[] { arg };
             if (method == null) { Console.WriteLine("no method " + target); return null; }
-            object[] args = arg == null ? null : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
+            object[] args = several?.Select((a, i) => Convert(a, method.GetParameters()[i].ParameterType)).ToArray();
             try
             {
                 object result = method.Invoke(component, args);
@@ -109,6 +118,8 @@ namespace Example
             if (type == typeof(int)) return int.Parse(arg, CultureInfo.InvariantCulture);
             if (type == typeof(float)) return ParseFloat(arg);
             if (type == typeof(bool)) return bool.Parse(arg);
+            if (type == typeof(long)) return long.Parse(arg, CultureInfo.InvariantCulture);
+            if (type == typeof(Vector2)) { var xy = arg.Split(','); return new Vector2(ParseFloat(xy[0]), ParseFloat(xy[1])); }
             return arg;
         }
 
@@ -140,6 +151,9 @@ namespace Example
                 if (text != null) line = go.name + ": \"" + text.text.Replace("\n", "\\n") + "\"";
                 if (button != null) line = (line ?? go.name) + " [" + (button.interactable ? "on" : "off") + "]";
                 if (image != null && image.filled) line = (line ?? go.name) + string.Format(CultureInfo.InvariantCulture, " fill {0:0.00}", image.fillAmount);
+                if (line == null && image != null && image.sprite != null) line = go.name + " sprite " + image.sprite.name;
+                var audio = go.GetComponent<AudioSource>();
+                if (audio != null) line = (line ?? go.name) + (audio.isPaused ? " (paused)" : "") + (audio.mute ? " (muted)" : "");
                 if (go.tag != "Untagged")
                     line = (line ?? go.name) + string.Format(CultureInfo.InvariantCulture, " <{0}> ({1:0.00}, {2:0.00})", go.tag, go.transform.position.x, go.transform.position.y);
                 if (line != null && (word == null || line.Contains(word))) lines.Add(line);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CompleteProject;
 using SmartLocalization.Editor;
 using UnityEngine;
@@ -72,7 +73,7 @@ namespace Example
             };
             // The monster pages share Prefs.dogams with the star pages: one more page than monsters.
             var monsterSizes = new Dictionary<string, int>(sizes) { ["dogams"] = Monsters + 1 };
-            Example.Build.Wire(pf, monsterSizes, "popupBar", "popupBarUi", "dogams", "shurikenLevelUpUi");
+            Example.Build.Wire(pf, monsterSizes, "popupBar", "popupBarUi", "dogams", "shurikenLevelUpUi", "dogamImage", "dogamMonsterImage");
             Example.Build.Wire(im, sizes, "hugwang", "margnetUi", "autoCreateUi", "fastGrowUi", "mimicUi");
             Example.Build.Wire(create, sizes);
             Example.Build.Wire(move, new Dictionary<string, int>(sizes), "dogams");
@@ -85,12 +86,26 @@ namespace Example
             Example.Build.Wire(artifact, sizes, "artifactUi", "artifactUiDogam");
             Example.Build.Wire(button, sizes, "shurikenLevelUpUi", "itemUi", "warUi", "inAppUi", "shurikenDogamUi", "monsterDogamUi",
                 "miniGameUi", "selectStageUi", "questUi", "artifactUi", "reviewUi", "giftUi", "settingAndroid", "settingiOS", "settingUi",
-                "exitUi", "creditUi", "moreGameUi", "cloudUi", "rubyResultUi", "blackUi", "moreGameNotice");
+                "exitUi", "creditUi", "moreGameUi", "cloudUi", "rubyResultUi", "blackUi");
             Example.Build.Wire(localized, sizes);
             Example.Build.Wire(google, sizes, "cloudNoticePopup");
             Example.Build.Wire(ads, sizes, "BtnArr2");
             Example.Build.Wire(purchaser, sizes, "iosRestoreBtn");
             Example.Build.Wire(admob, sizes);
+
+            // Panels, notices, relic slots and encyclopedia pages are bare objects: a title text on
+            // each lets the player's `show` list the ones that are open.
+            var bare = typeof(MainButton).GetFields().Where(f => f.FieldType == typeof(GameObject)).Select(f => (GameObject)f.GetValue(button))
+                .Concat(new[] { quest.notice, gift.notice, pf.oneDogam, artifact.artifactUiDogam }).Concat(artifact.artifactUi).Concat(pf.dogams).Concat(move.dogams);
+            foreach (var go in bare) go.AddComponent<Text>().text = go.name;
+            // The quest gauges are filled images.
+            foreach (var f in typeof(QuestManager).GetFields().Where(f => f.FieldType == typeof(Image))) ((Image)f.GetValue(quest)).filled = true;
+            // The popup bar is tinted through its image.
+            if (pf.popupBar.GetComponent<Image>() == null) pf.popupBar.AddComponent<Image>();
+            // The encyclopedia pages and their name lines sit in the one-page popup.
+            foreach (var go in pf.dogams.Concat(move.dogams).Concat(pf.dogamNameText.Select(t => t.gameObject))) go.transform.SetParent(pf.oneDogam.transform);
+            // Stage buttons start locked; saved StageN flags unlock them.
+            foreach (var b in button.stageBtn) b.interactable = false;
 
             var title = Example.Build.Text("shopTitle");
             title.gameObject.AddComponent<LocalizedText>().localizedKey = "Shop";
