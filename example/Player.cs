@@ -19,7 +19,7 @@ namespace Example
         public const float FrameTime = 1f / 60f;
         readonly float speed;
         readonly Stopwatch clock = new Stopwatch();
-        double gameTime;
+        double gameTime, idle;
 
         public Player(float speed = 0f) { this.speed = speed; }
 
@@ -33,7 +33,7 @@ namespace Example
             Scenes.RegisterAll();
             setup?.Invoke();
             clock.Restart();
-            gameTime = 0;
+            gameTime = idle = 0;
             Engine.LoadScene(scene);
             // The first frame runs the scene's Starts, as a player sees the scene before touching it.
             Frame();
@@ -73,8 +73,10 @@ namespace Example
             gameTime += FrameTime;
             if (speed > 0)
             {
-                double ahead = gameTime / speed - clock.Elapsed.TotalSeconds;
+                double ahead = gameTime / speed - (clock.Elapsed.TotalSeconds - idle);
                 if (ahead > 0.001) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
+                // Time spent waiting for a command is not caught up later in a burst.
+                else if (ahead < -0.25) idle -= ahead;
             }
         }
 
