@@ -147,7 +147,7 @@ public partial class Prefs : MonoBehaviour {
     public void CheatKey()
     {
         ObscuredPrefs.SetLong("COIN", 1300000722300L);
-        ObscuredPrefs.SetLong("RUBY", 302000L);
+        ObscuredPrefs.SetInt("RUBY", 302000);
     }
 
 

@@ -100,6 +100,8 @@ namespace Example
             foreach (var go in bare) go.AddComponent<Text>().text = go.name;
             // The quest gauges are filled images.
             foreach (var f in typeof(QuestManager).GetFields().Where(f => f.FieldType == typeof(Image))) ((Image)f.GetValue(quest)).filled = true;
+            // So are the production and item cycle gauges.
+            foreach (var i in new[] { create.shurikenCooltime, im.margnetBar, im.autoCreateBar, im.mimicBar }) i.filled = true;
             // The popup bar is tinted through its image.
             if (pf.popupBar.GetComponent<Image>() == null) pf.popupBar.AddComponent<Image>();
             // The encyclopedia pages and their name lines sit in the one-page popup.
