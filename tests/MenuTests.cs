@@ -162,6 +162,8 @@ namespace Tests
             game.Do("click MainButton.WarUiOn");
             Assert.Equal(shown, Game.Logged("Google Mobile Ads: showed interstitial"));
             Assert.Equal(0, Game.Int("touchCount"));
+            // After a show the next interstitial is loaded; with ads bought none ever was.
+            Assert.Equal(shown, Game.Get<AdMob>("Admob").interstitial?.IsLoaded() == true);
         }
 
         // ---- scene moves (MainButton, SMTransition)

@@ -228,20 +228,6 @@ namespace Tests
             Assert.True(On("rubyPackageBtn"));
         }
 
-        // ---- AdMob interstitial
-
-        [Fact]
-        public void EveryFiftiethMenuTapShowsTheInterstitialAndLoadsTheNext()
-        {
-            var game = Game.Start("MainScene", () => ObscuredPrefs.SetInt("touchCount", 48));
-            game.Do("click MainButton.ItemUiOn");
-            Assert.False(Game.Logged("showed interstitial"));
-            game.Do("click MainButton.ItemUiOn");
-            Assert.True(Game.Logged("Google Mobile Ads: showed interstitial YOUR_ADMOB_INTERSTITIAL_ID"));
-            Assert.Equal(0, Game.Int("touchCount"));
-            Assert.True(Game.Get<AdMob>("Admob").interstitial.IsLoaded());
-        }
-
         // ---- speed-hack quit
 
         [Fact]

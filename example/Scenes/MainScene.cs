@@ -103,7 +103,7 @@ namespace Example
             // So are the production and item cycle gauges.
             foreach (var i in new[] { create.shurikenCooltime, im.margnetBar, im.autoCreateBar, im.mimicBar }) i.filled = true;
             // The popup bar is tinted through its image.
-            if (pf.popupBar.GetComponent<Image>() == null) pf.popupBar.AddComponent<Image>();
+            pf.popupBar.AddComponent<Image>();
             // The encyclopedia pages and their name lines sit in the one-page popup.
             foreach (var go in pf.dogams.Concat(move.dogams).Concat(pf.dogamNameText.Select(t => t.gameObject))) go.transform.SetParent(pf.oneDogam.transform);
             // Stage buttons start locked; saved StageN flags unlock them.
