@@ -29,8 +29,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public bool stopped { get; private set; }
-        public void Stop() => stopped = true;
+        public void Stop() { }
     }
 
     public class SpriteRenderer : Component
@@ -60,15 +59,13 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : PropertyAttribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class SpaceAttribute : PropertyAttribute
     {
         public SpaceAttribute() { }
-        public SpaceAttribute(float height) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -77,7 +74,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public readonly Type type;
-        public RequireComponent(Type type) { this.type = type; }
+        public RequireComponent(Type type) { }
     }
 }

@@ -126,13 +126,6 @@ namespace UnityEngine
             foreach (var go in Engine.Objects) if (go.live && go.tag == tag) return go;
             return null;
         }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var go in Engine.Objects) if (go.live && go.tag == tag) list.Add(go);
-            return list.ToArray();
-        }
     }
 
     public class Component : Object
@@ -151,17 +144,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-        public T GetComponentInChildren<T>()
-        {
-            var c = go.GetComponent<T>();
-            if (c != null) return c;
-            foreach (var child in go.transform.children)
-            {
-                c = child.GetComponentInChildren<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
     }
 
     public class Transform : Component
@@ -173,9 +155,6 @@ namespace UnityEngine
         internal List<Transform> children = new List<Transform>();
 
         public Quaternion rotation { get => Quaternion.Euler(eulerAngles); set => eulerAngles = value.eulerAngles; }
-        public Transform Parent => parent;
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
 
         /// <summary>Hierarchy for activeness only: positions stay world positions.</summary>
         public void SetParent(Transform newParent)
