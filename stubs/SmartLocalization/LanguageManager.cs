@@ -41,10 +41,7 @@ namespace SmartLocalization
                     Engine.Resetting += OnResetting;
                     Dictionary<string, string> loaded = Read(DefaultLanguage);
                     if (loaded != null)
-                    {
                         instance.texts = loaded;
-                        instance.CurrentLanguage = DefaultLanguage;
-                    }
                 }
                 return instance;
             }
@@ -56,13 +53,10 @@ namespace SmartLocalization
         }
 
         /// <summary>Folder of the language files: Languages/ beside the game's assembly.</summary>
-        public static string LanguagesFolder
+        static string LanguagesFolder
         {
             get { return Path.Combine(AppContext.BaseDirectory, "Languages"); }
         }
-
-        /// <summary>The code of the loaded language (null if even ko-KR could not be read).</summary>
-        public string CurrentLanguage { get; private set; }
 
         public string GetTextValue(string key)
         {
@@ -80,7 +74,6 @@ namespace SmartLocalization
             if (loaded == null)
                 return;
             texts = loaded;
-            CurrentLanguage = languageCode;
             ChangeLanguageEventHandler handler = OnChangeLanguage;
             if (handler != null)
                 handler(this);
