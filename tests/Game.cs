@@ -37,6 +37,18 @@ namespace Tests
         public static GameObject[] Tagged(string tag) => Engine.Objects.Where(o => o.activeInHierarchy && o.tag == tag).ToArray();
         public static bool Logged(string part) => Engine.Log.Any(l => l.Contains(part));
         public static int Int(string key, int def = 0) => ObscuredPrefs.GetInt(key, def);
+        public static bool On(string name) => Find(name).activeSelf;
+        public static bool Enabled(string button) => Get<Button>(button).interactable;
+
+        /// <summary>Saved values a test starts from, typed by their C# type.</summary>
+        public static void Save(params (string key, object value)[] values)
+        {
+            foreach (var (key, value) in values)
+                if (value is bool b) ObscuredPrefs.SetBool(key, b);
+                else if (value is long l) ObscuredPrefs.SetLong(key, l);
+                else if (value is float f) ObscuredPrefs.SetFloat(key, f);
+                else ObscuredPrefs.SetInt(key, (int)value);
+        }
         public static long Long(string key, long def = 0) => ObscuredPrefs.GetLong(key, def);
     }
 }

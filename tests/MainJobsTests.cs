@@ -14,20 +14,11 @@ namespace Tests
         const string Drag = "press -0.8 2.2|move -0.65 2.2|move -0.5 2.2|release -0.5 2.2";
 
         static Game Start(int seed = 1, params (string key, object value)[] saved) =>
-            Game.Start("MainScene", () =>
-            {
-                foreach (var (key, value) in saved)
-                    if (value is bool b) ObscuredPrefs.SetBool(key, b);
-                    else if (value is long l) ObscuredPrefs.SetLong(key, l);
-                    else if (value is float f) ObscuredPrefs.SetFloat(key, f);
-                    else ObscuredPrefs.SetInt(key, (int)value);
-            }, seed);
+            Game.Start("MainScene", () => Game.Save(saved), seed);
 
         static Game Do(Game game, string commands) => game.Do(commands.Split('|'));
         static string[] Tags() => Engine.Objects.Where(o => o.activeInHierarchy && o.tag.StartsWith("Shuriken")).Select(o => o.tag).OrderBy(t => t).ToArray();
         static Vector3 At(string tag) => Game.Tagged(tag).Single().transform.position;
-        static bool On(string name) => Game.Find(name).activeSelf;
-        static bool Enabled(string button) => Game.Get<Button>(button).interactable;
         static float Fill(string name) => Game.Get<Image>(name).fillAmount;
 
         // ---- field restore and counters (Prefs)
@@ -108,7 +99,7 @@ namespace Tests
             Assert.Equal(1, Game.Int("QuestBasicShurikenCount"));
             Assert.Equal(1, Game.Int("RankShurikenCount"));
             Assert.True(ObscuredPrefs.GetBool("BOOLShuriken4", false));
-            Assert.True(On("oneDogam") && On("MainShurikenMove.dogams4"));
+            Assert.True(Game.On("oneDogam") && Game.On("MainShurikenMove.dogams4"));
             Assert.Equal("5. 톱니바퀴표창", Game.Text("dogamNameText0"));
             Assert.Equal("5. 톱니바퀴표창", Game.Text("dogamText4"));
             Assert.Equal(new[] { GoogleManager.achievement_1 }, PlayGamesPlatform.Achievements.Keys.ToArray());
@@ -134,7 +125,7 @@ namespace Tests
         {
             Do(Start(1, ("Shuriken0", 2), ("BOOLShuriken1", true)), Drag);
             Assert.Equal(new[] { "Shuriken1" }, Tags());
-            Assert.False(On("oneDogam"));
+            Assert.False(Game.On("oneDogam"));
         }
 
         [Theory]
@@ -181,7 +172,7 @@ namespace Tests
             Assert.Equal(popup, Game.Text("popupText"));
             Assert.Equal(left, Game.Long("COIN"));
             Assert.Equal(newLevel, Game.Int("ShurikenLV" + tier));
-            Assert.Equal(newLevel < 99, Enabled("ShurikenButton" + tier));
+            Assert.Equal(newLevel < 99, Game.Enabled("ShurikenButton" + tier));
             Assert.Equal(newLevel < 99 ? "강화 [확률 " + (100 - newLevel) + "%]" : "최고 레벨", Game.Text("ShurikenPersent" + tier));
         }
 
@@ -207,9 +198,9 @@ namespace Tests
             Assert.Equal("<size=45>수리검 자석</size>\n30초 -> 29초\n같은 수리검을 더 빨리 모아 합성", Game.Text("itemText3"));
             foreach (int slot in new[] { 0, 1, 2, 3, 4, 5, 6, 8, 14 }) Assert.Equal("LV 1", Game.Text("itemLevelText" + slot));
             Assert.Equal(("100", "60"), (Game.Text("itemPriceText0"), Game.Text("itemPriceText3")));
-            Assert.True(On("margnetUi") && On("autoCreateUi") && On("mimicUi") && On("fastGrowUi"));
+            Assert.True(Game.On("margnetUi") && Game.On("autoCreateUi") && Game.On("mimicUi") && Game.On("fastGrowUi"));
             Assert.True(ObscuredPrefs.GetBool("AttackDouble", false));
-            Assert.False(Enabled("attackDoubleBtn"));
+            Assert.False(Game.Enabled("attackDoubleBtn"));
             Assert.Equal("최고레벨", Game.Text("attackDoublePriceText"));
         }
 
@@ -234,10 +225,10 @@ namespace Tests
         public void AMaxedItemIsDisabled(string key, int level, int slot, string price)
         {
             Start(1, (key, level));
-            Assert.False(Enabled("itemBtn" + slot));
+            Assert.False(Game.Enabled("itemBtn" + slot));
             Assert.Equal(price, Game.Text("itemPriceText" + slot));
             Assert.Equal("LV " + level, Game.Text("itemLevelText" + slot));
-            Assert.True(Enabled("itemBtn" + (slot + 1)));
+            Assert.True(Game.Enabled("itemBtn" + (slot + 1)));
         }
 
         // ---- timed items (ItemManager, Prefs.ShurikenList)
@@ -274,16 +265,16 @@ namespace Tests
             var game = Start(1, ("rubyBoxPRICE", 1), ("CurrentMimicTime", 290), ("RUBY", 7));
             Assert.Equal(290f / 300f, Fill("mimicBar"), 3);
             game.Wait(9.8f);
-            Assert.False(On("hugwang"));
+            Assert.False(Game.On("hugwang"));
             game.Wait(0.3f);
-            Assert.True(On("hugwang"));
+            Assert.True(Game.On("hugwang"));
             Assert.Equal(1f, Fill("mimicBar"));
             Assert.Equal("mimicOnOffSp1", Game.Get<Image>("mimic").sprite.name);
 
             game.Do("click ItemManager.MimicClick", "wait 0.6");
             Assert.Equal(8, Game.Int("RUBY"));
             Assert.Equal("8", Game.Text("rubyText"));
-            Assert.False(On("hugwang"));
+            Assert.False(Game.On("hugwang"));
             Assert.Equal("mimicOnOffSp0", Game.Get<Image>("mimic").sprite.name);
             game.Wait(2f);
             Assert.Equal(2, Game.Int("CurrentMimicTime"));
@@ -316,7 +307,7 @@ namespace Tests
         {
             const string craft = "click ShurikenCreate.InstantiateShuriken true|click TutorialManager.TutoTextStart";
             var game = Start();
-            Assert.False(Enabled("battleBtn"));
+            Assert.False(Game.Enabled("battleBtn"));
             Do(game, craft);
             Assert.Equal(1, Game.Int("TUTORIAL"));
             Do(game, craft).Wait(1f);
@@ -327,12 +318,12 @@ namespace Tests
             game.Do($"press {stars[0].x} {stars[0].y}", $"move {stars[1].x} {stars[1].y}", $"release {stars[1].x} {stars[1].y}");
             Assert.Equal(new[] { "Shuriken1" }, Tags());
             Assert.Contains("표창 5개를 만들어보세요", Game.Text("tutorialText"));
-            Assert.False(Enabled("battleBtn"));
+            Assert.False(Game.Enabled("battleBtn"));
 
             Do(game, "click ShurikenCreate.InstantiateShuriken true|click ShurikenCreate.InstantiateShuriken true|click ShurikenCreate.InstantiateShuriken true|wait 7.2");
             Do(game, craft);
             Assert.Equal(4, Game.Int("TUTORIAL"));
-            Assert.True(Enabled("battleBtn"));
+            Assert.True(Game.Enabled("battleBtn"));
             Assert.Contains("스테이지를 선택하세요", Game.Text("tutorialText"));
         }
 
@@ -344,7 +335,7 @@ namespace Tests
             game.Do("click Prefs.ShurikenLevelUp ShurikenLV0");
             Assert.Equal(6, Game.Int("TUTORIAL"));
             Assert.False(ObscuredPrefs.GetBool("ISTUTO", true));
-            Assert.True(Enabled("battleBtn"));
+            Assert.True(Game.Enabled("battleBtn"));
             Assert.StartsWith("표창을 제작하고 강화해서", Game.Text("tutorialText"));
         }
 

@@ -10,13 +10,6 @@ namespace Tests
     /// <summary>Issue 4: the main scene's menus and side systems, driven as a player does.</summary>
     public class MenuTests
     {
-        static bool On(string name) => Game.Find(name).activeSelf;
-        static bool Enabled(string button) => Game.Get<Button>(button).interactable;
-        static void Save(params (string key, object value)[] values)
-        {
-            foreach (var (key, value) in values)
-                if (value is bool b) ObscuredPrefs.SetBool(key, b); else ObscuredPrefs.SetInt(key, (int)value);
-        }
 
         // ---- panels, back key, exit (MainButton)
 
@@ -25,20 +18,20 @@ namespace Tests
         {
             var game = Game.Start("MainScene");
             game.Do("click MainButton.ItemUiOn", "wait 0.3");
-            Assert.True(On("itemUi"));
+            Assert.True(Game.On("itemUi"));
             Assert.Equal(Color.gray, Game.Get<Image>("itemUiBtn").color);
             Assert.True(Live().isPanel);
 
             game.Do("click MainButton.QuestPopupOn", "wait 0.3");
-            Assert.True(On("questUi"));
-            Assert.False(On("itemUi"));
+            Assert.True(Game.On("questUi"));
+            Assert.False(Game.On("itemUi"));
             Assert.NotEqual(Color.gray, Game.Get<Image>("itemUiBtn").color);
 
             game.Do("key Escape");
-            Assert.False(On("questUi"));
+            Assert.False(Game.On("questUi"));
             Assert.False(Live().isPanel);
             game.Do("key Escape");
-            Assert.True(On("exitUi"));
+            Assert.True(Game.On("exitUi"));
             game.Do("click MainButton.GameExitButton");
             Assert.True(Application.quitRequested);
         }
@@ -51,7 +44,7 @@ namespace Tests
             var game = Game.Start("MainScene");
             var sfx = Game.Get<AudioSource>("SFXAS");
             game.Do("click MainButton.ArtifactPopupOn", "click MainButton.ArtifactPopupOn");
-            Assert.False(On("MainButton.artifactUi"));
+            Assert.False(Game.On("MainButton.artifactUi"));
             game.Do("click MainButton.AllClose");
             Assert.Equal(3, sfx.oneShots.Count);
         }
@@ -59,7 +52,7 @@ namespace Tests
         [Fact]
         public void AnOpenPanelStopsStarDragging()
         {
-            var game = Game.Start("MainScene", () => Save(("Shuriken0", 1)));
+            var game = Game.Start("MainScene", () => Game.Save(("Shuriken0", 1)));
             var star = Game.Tagged("Shuriken0").Single();
             game.Do("click MainButton.SettingPopupOn", "press -0.8 2.2", "move 0 0", "release 0 0");
             Assert.Equal(-0.8f, star.transform.position.x, 3);
@@ -72,8 +65,8 @@ namespace Tests
         {
             var game = Game.Start("MainScene");
             game.Do("click MainButton.BossBtn", "key Escape");
-            Assert.False(On("blackUi"));
-            Assert.False(On("exitUi"));
+            Assert.False(Game.On("blackUi"));
+            Assert.False(Game.On("exitUi"));
             game.Do("click MainButton.SelectStagePopupOn");
             Assert.Equal(Color.gray, Game.Get<Image>("bossBtn").color);
         }
@@ -83,20 +76,20 @@ namespace Tests
         [Fact]
         public void SavedStagesUnlockTheirButtonsAndCooldownsCountDownToReady()
         {
-            var game = Game.Start("MainScene", () => Save(("Stage10", true), ("Stage320", true),
+            var game = Game.Start("MainScene", () => Game.Save(("Stage10", true), ("Stage320", true),
                 ("SlimeBoss", true), ("SlimeBossTime", 1), ("MiniGame", true), ("MiniGameTime", 61)));
-            Assert.True(Enabled("stageBtn0") && Enabled("stageBtn31"));
-            Assert.False(Enabled("stageBtn1"));
-            Assert.False(On("stageLock0"));
-            Assert.True(On("stageLock1"));
-            Assert.False(Enabled("slimeBtn") || Enabled("miniGameStartBtn"));
+            Assert.True(Game.Enabled("stageBtn0") && Game.Enabled("stageBtn31"));
+            Assert.False(Game.Enabled("stageBtn1"));
+            Assert.False(Game.On("stageLock0"));
+            Assert.True(Game.On("stageLock1"));
+            Assert.False(Game.Enabled("slimeBtn") || Game.Enabled("miniGameStartBtn"));
 
             game.Wait(1f);
             Assert.Equal("입장까지 남은 시간 : 00:00", Game.Text("slimeBossTime"));
             Assert.Equal("쿨타임 01:00", Game.Text("miniGameSecond"));
             Assert.Equal("입장 가능", Game.Text("dinoBossTime"));
             game.Wait(1f);
-            Assert.True(Enabled("slimeBtn"));
+            Assert.True(Game.Enabled("slimeBtn"));
             Assert.Equal("입장 가능", Game.Text("slimeCheckText"));
             Assert.Equal(600, Game.Int("SlimeBossTime"));
             Assert.Equal("쿨타임 00:59", Game.Text("miniGameSecond"));
@@ -109,12 +102,12 @@ namespace Tests
         {
             var game = Game.Start("MainScene", () =>
             {
-                Save(("MiniGame", true), ("ArtifactMiniGameTime", 25));
-                if (atZero) Save(("MiniGameTime", 0));
+                Game.Save(("MiniGame", true), ("ArtifactMiniGameTime", 25));
+                if (atZero) Game.Save(("MiniGameTime", 0));
             });
             game.Wait(1f);
             Assert.Equal(label, Game.Text("miniGameSecond"));
-            Assert.Equal(atZero, Enabled("miniGameStartBtn"));
+            Assert.Equal(atZero, Game.Enabled("miniGameStartBtn"));
         }
 
         // ---- more games, review, links (MainButton)
@@ -126,11 +119,11 @@ namespace Tests
             game.Do("click MainButton.MoreGameDoveBtn", "click MainButton.MoreGameDoveBtn");
             Assert.Equal(20, Game.Int("RUBY"));
             Assert.Equal("보상 완료", Game.Text("moreGameDoveText"));
-            Assert.True(On("moreGameNotice"));
+            Assert.True(Game.On("moreGameNotice"));
             game.Do("click MainButton.MoreGameBlockGameBtn");
             Assert.Equal(40, Game.Int("RUBY"));
             Assert.Equal("40", Game.Text("rubyText"));
-            Assert.False(On("moreGameNotice"));
+            Assert.False(Game.On("moreGameNotice"));
             Assert.True(Game.Logged("OpenURL https://play.google.com/store/apps/details?id=com.example.BOG"));
 
             game.Do("click MainButton.ReviewReward");
@@ -155,7 +148,7 @@ namespace Tests
         [InlineData(true, false)]
         public void EveryFiftiethCountedTapShowsAnAdUnlessAdsWereBought(bool noAds, bool shown)
         {
-            var game = Game.Start("MainScene", () => Save(("touchCount", 48), ("NoAdsBuy", noAds)));
+            var game = Game.Start("MainScene", () => Game.Save(("touchCount", 48), ("NoAdsBuy", noAds)));
             game.Do("click MainButton.ShurikenLevelUpUiOn", "click MainButton.GiftPopupOn");
             Assert.Equal(49, Game.Int("touchCount"));
             Assert.False(Game.Logged("showed interstitial"));
@@ -189,11 +182,11 @@ namespace Tests
         [Fact]
         public void AQuestClaimKeepsTheSurplusAndPaysAfterTheGemFliesIn()
         {
-            var game = Game.Start("MainScene", () => Save(("QuestBasicShurikenCount", 130)));
+            var game = Game.Start("MainScene", () => Game.Save(("QuestBasicShurikenCount", 130)));
             Assert.Equal("130/ 50", Game.Text("shurikeBasicText"));
             Assert.Equal(1f, Game.Get<Image>("shurikenBasicGageBar").fillAmount);
-            Assert.True(Enabled("shurikenBasicBtn"));
-            Assert.True(On("notice"));
+            Assert.True(Game.Enabled("shurikenBasicBtn"));
+            Assert.True(Game.On("notice"));
 
             game.Do("click QuestManager.ShurikenBasicButton");
             Assert.Equal("80/ 50", Game.Text("shurikeBasicText"));
@@ -205,8 +198,8 @@ namespace Tests
             game.Do("click QuestManager.ShurikenBasicButton", "click QuestManager.ShurikenBasicButton", "wait 0.6");
             Assert.Equal("30/ 50", Game.Text("shurikeBasicText"));
             Assert.Equal(0.6f, Game.Get<Image>("shurikenBasicGageBar").fillAmount, 3);
-            Assert.False(Enabled("shurikenBasicBtn"));
-            Assert.False(On("notice"));
+            Assert.False(Game.Enabled("shurikenBasicBtn"));
+            Assert.False(Game.On("notice"));
             Assert.Equal(2, Game.Int("RUBY"));
         }
 
@@ -217,7 +210,7 @@ namespace Tests
         [InlineData("TimeIntermediateButton", "QuestIntermediateTimeCount", 2400, 3)]
         public void EachQuestPaysItsTierAndKeepsTheSurplus(string claim, string key, int target, int rubies)
         {
-            Game.Start("MainScene", () => Save((key, target + 5))).Do("click QuestManager." + claim, "wait 0.6");
+            Game.Start("MainScene", () => Game.Save((key, target + 5))).Do("click QuestManager." + claim, "wait 0.6");
             Assert.Equal(rubies, Game.Int("RUBY"));
             Assert.Equal(5, Game.Int(key));
         }
@@ -225,14 +218,14 @@ namespace Tests
         [Fact]
         public void TimeQuestsTickEverySecondAndTheNoticeFollowsTheGauges()
         {
-            var game = Game.Start("MainScene", () => Save(("QuestBasicTimeCount", 599)));
-            Assert.False(On("notice"));
+            var game = Game.Start("MainScene", () => Game.Save(("QuestBasicTimeCount", 599)));
+            Assert.False(Game.On("notice"));
             game.Wait(1f);
             Assert.Equal("600/600", Game.Text("timeBasicText"));
             Assert.Equal("1/2400", Game.Text("timeIntermediateText"));
-            Assert.True(Enabled("timeBasicBtn"));
+            Assert.True(Game.Enabled("timeBasicBtn"));
             game.Wait(4f);
-            Assert.True(On("notice"));
+            Assert.True(Game.On("notice"));
         }
 
         [Theory]
@@ -241,9 +234,9 @@ namespace Tests
         [InlineData(1441, false, false)]
         public void TheReviewPopupOpensAtEachMarkUnlessReviewed(int played, bool reviewed, bool opens)
         {
-            var game = Game.Start("MainScene", () => Save(("ReviewTimeCount", played), ("REVIEW", reviewed)));
+            var game = Game.Start("MainScene", () => Game.Save(("ReviewTimeCount", played), ("REVIEW", reviewed)));
             game.Wait(1f);
-            Assert.Equal(opens, On("reviewUi"));
+            Assert.Equal(opens, Game.On("reviewUi"));
         }
 
         // ---- gifts (GiftManager)
@@ -253,18 +246,18 @@ namespace Tests
         {
             var game = Game.Start("MainScene", () =>
             {
-                foreach (int i in new[] { 0, 1, 2, 3, 4, 5, 7 }) Save(("Gift" + i, true));
+                foreach (int i in new[] { 0, 1, 2, 3, 4, 5, 7 }) Game.Save(("Gift" + i, true));
             });
-            Assert.False(Enabled("giftBtn0"));
-            Assert.True(On("giftBtnOff0"));
-            Assert.True(Enabled("giftBtn6"));
+            Assert.False(Game.Enabled("giftBtn0"));
+            Assert.True(Game.On("giftBtnOff0"));
+            Assert.True(Game.Enabled("giftBtn6"));
             game.Do("click GiftManager.GiftGet 6", "wait 0.6");
             Assert.Equal(200, Game.Int("RUBY"));
-            Assert.False(Enabled("giftBtn6"));
-            Assert.True(On("GiftManager.notice"));
+            Assert.False(Game.Enabled("giftBtn6"));
+            Assert.True(Game.On("GiftManager.notice"));
             game.Do("click GiftManager.GiftGet 8", "wait 0.6");
             Assert.Equal(250, Game.Int("RUBY"));
-            Assert.False(On("GiftManager.notice"));
+            Assert.False(Game.On("GiftManager.notice"));
         }
 
         [Fact]
@@ -280,14 +273,14 @@ namespace Tests
         [Fact]
         public void ArtifactsCostTwoHundredRubiesAndFillTheFirstEmptySlot()
         {
-            var game = Game.Start("MainScene", () => Save(("RUBY", 450)), seed: 3);
+            var game = Game.Start("MainScene", () => Game.Save(("RUBY", 450)), seed: 3);
             game.Do("click ArtifactManager.ArtifactBuy");
             int relic = Game.Int("Artifact0", 1000);
             Assert.InRange(relic, 0, 8);
-            Assert.True(On("artifactUi0"));
+            Assert.True(Game.On("artifactUi0"));
             Assert.Equal("1번 획득", Game.Text("artifactLevelText0"));
             Assert.Contains("+5% 모든 표창 공격력 증가", Game.Text("artifactText0"));
-            Assert.True(On("artifactUiDogam"));
+            Assert.True(Game.On("artifactUiDogam"));
             Assert.Equal("구매 성공", Game.Text("popupText"));
             Assert.Equal(250, Game.Int("RUBY"));
             Assert.Equal(5, Game.Int("ArtifactPublicDamage"));
@@ -303,8 +296,8 @@ namespace Tests
         {
             int slot = 0;
             for (int r = 0; r < 9; r++)
-                if (r != s) Save(("Artifact" + slot, r), ("ArtifactD" + slot++, 19));
-            Save(("RUBY", 200));
+                if (r != s) Game.Save(("Artifact" + slot, r), ("ArtifactD" + slot++, 19));
+            Game.Save(("RUBY", 200));
         }
 
         [Theory]
@@ -324,20 +317,20 @@ namespace Tests
             Assert.Equal(value, Game.Int(key));
             Assert.Equal((8 * 20 + 1) * 5, Game.Int("ArtifactPublicDamage"));
             Assert.Equal(new Vector2(1064, 2150), Game.Get<RectTransform>("artifactBuyPanelTr").sizeDelta);
-            Assert.True(Enabled("artifactBtn"));
+            Assert.True(Game.Enabled("artifactBtn"));
         }
 
         [Fact]
         public void LevellingTheLastRelicToTheTopDisablesBuyingAndRedrawsTheMiniGameCooldown()
         {
-            var game = Game.Start("MainScene", () => { EightFullRelicsBut(7); Save(("Artifact8", 7), ("ArtifactD8", 18)); });
+            var game = Game.Start("MainScene", () => { EightFullRelicsBut(7); Game.Save(("Artifact8", 7), ("ArtifactD8", 18)); });
             Assert.Equal("쿨타임 10:00", Game.Text("miniGameCollTimeText"));
             game.Do("click ArtifactManager.ArtifactBuy");
             Assert.Equal(19, Game.Int("ArtifactD8"));
             Assert.Equal("20번 획득", Game.Text("artifactLevelText8"));
             Assert.Equal("쿨타임 06:00", Game.Text("miniGameCollTimeText"));
             Assert.Contains("06:00 마다", Game.Text("miniGameText"));
-            Assert.False(Enabled("artifactBtn"));
+            Assert.False(Game.Enabled("artifactBtn"));
         }
 
         // ---- encyclopedias (Prefs, MainShurikenMove)
@@ -345,20 +338,20 @@ namespace Tests
         [Fact]
         public void SavedPagesShowAtStartAndAMonsterPageOpensAndCloses()
         {
-            var game = Game.Start("MainScene", () => Save(("BOOLShuriken3", true), ("BOOLMonster1", true)));
+            var game = Game.Start("MainScene", () => Game.Save(("BOOLShuriken3", true), ("BOOLMonster1", true)));
             Assert.Equal("4. 삼각표창", Game.Text("dogamText3"));
-            Assert.True(On("dogamImage3"));
-            Assert.False(On("dogamImage2"));
+            Assert.True(Game.On("dogamImage3"));
+            Assert.False(Game.On("dogamImage2"));
             Assert.Equal("2. 전사슬라임", Game.Text("dogamMonsterText1"));
             Assert.Equal("", Game.Text("dogamMonsterText0"));
 
             game.Do("click Prefs.MonsterDogamActive 0", "click Prefs.MonsterDogamActive 4");
-            Assert.True(On("oneDogam"));
-            Assert.True(On("dogams5"));
-            Assert.False(On("dogams1"));
+            Assert.True(Game.On("oneDogam"));
+            Assert.True(Game.On("dogams5"));
+            Assert.False(Game.On("dogams1"));
             Assert.Equal("6. 뿔전사슬라임", Game.Text("dogamNameText0"));
             game.Do("click MainShurikenMove.DogamDestroy");
-            Assert.False(On("oneDogam"));
+            Assert.False(Game.On("oneDogam"));
         }
 
         // ---- sound switches (SoundManager)
@@ -387,7 +380,7 @@ namespace Tests
         [InlineData("ISSFX")]
         public void ASavedSwitchAppliesAtTheNextStart(string key)
         {
-            Game.Start("MainScene", () => Save((key, false)));
+            Game.Start("MainScene", () => Game.Save((key, false)));
             Assert.Equal(key == "ISBGM", Game.Get<AudioSource>("AS").isPaused);
             Assert.Equal(key == "ISSFX", Game.Get<AudioSource>("SFXAS").mute);
             Assert.Equal(key == "ISBGM" ? "bgmSr1" : "sfxSr1", Game.Get<Image>(key == "ISBGM" ? "bgmSprite" : "sfxSprite").sprite.name);

@@ -14,7 +14,6 @@ namespace Tests
 {
     public class ServicesTests
     {
-        static bool On(string button) => Game.Get<Button>(button).interactable;
 
         // ---- Google Play: sign-in, achievements, leaderboards
 
@@ -73,7 +72,7 @@ namespace Tests
             var game = Game.Start("MainScene", () => { ObscuredPrefs.SetLong("COIN", 1234); ObscuredPrefs.SetInt("RUBY", 7); });
             game.Do("click GoogleManager.Save");
             Assert.Equal("클라우드 저장 완료", Game.Text("cloudNoticeText"));
-            Assert.True(On("cloudNotice"));
+            Assert.True(Game.Enabled("cloudNotice"));
             string saved = File.ReadAllText(Directory.GetFiles(PlayGamesPlatform.SavedGamesFolder, "*.sav").Single());
             Assert.StartsWith("GDv1:LONG#COIN#1234@INT#", saved);
             Assert.Contains("@INT#RUBY#7@", saved);
@@ -106,19 +105,19 @@ namespace Tests
             var game = Game.Start("MainScene");
             game.Do("click UnityAdsHelper.AdsBtn 0", "click UnityAdsHelper.ShowRewardedAd");
             Assert.True(ObscuredPrefs.GetBool("ADS0", false));
-            Assert.False(On("BtnArr0"));
+            Assert.False(Game.Enabled("BtnArr0"));
             game.Wait(5f);
             Assert.Contains("쿨타임 04:55", Game.Text("BtnText0"));
             game.Do("click UnityAdsHelper.AdsBtn 1", "click UnityAdsHelper.ShowRewardedAd");
             Assert.Equal(5, Game.Int("RUBY"));
-            Assert.False(On("BtnArr1"));
+            Assert.False(Game.Enabled("BtnArr1"));
             game.Wait(295f);
-            Assert.False(On("BtnArr0"));
+            Assert.False(Game.Enabled("BtnArr0"));
             Assert.Contains("쿨타임 00:00", Game.Text("BtnText0"));
             game.Wait(1f);
-            Assert.True(On("BtnArr0"));
+            Assert.True(Game.Enabled("BtnArr0"));
             Assert.False(ObscuredPrefs.GetBool("ADS0", true));
-            Assert.False(On("BtnArr1"));
+            Assert.False(Game.Enabled("BtnArr1"));
         }
 
         [Theory]
@@ -131,7 +130,7 @@ namespace Tests
             game.Do("click UnityAdsHelper.AdsBtn 1", "click UnityAdsHelper.ShowRewardedAd");
             Assert.Equal(0, Game.Int("RUBY"));
             Assert.False(ObscuredPrefs.GetBool("ADS1", false));
-            Assert.True(On("BtnArr1"));
+            Assert.True(Game.Enabled("BtnArr1"));
         }
 
         [Fact]
@@ -149,8 +148,8 @@ namespace Tests
         {
             var game = Game.Start("MainScene", () => Advertisement.TestAdsReady = false);
             game.Wait(5.1f).Do("click UnityAdsHelper.AdsBtn 1", "click UnityAdsHelper.ShowRewardedAd");
-            Assert.False(On("BtnArr0"));
-            Assert.False(On("BtnArr1"));
+            Assert.False(Game.Enabled("BtnArr0"));
+            Assert.False(Game.Enabled("BtnArr1"));
             Assert.Equal("광고 대기중", Game.Text("UnityAdsHelper.rubyText0"));
             Assert.Equal(0, Game.Int("RUBY"));
         }
@@ -164,7 +163,7 @@ namespace Tests
             game.Do("click Purchaser.RubyPackageBuy", "click Purchaser.RestorePurchases");
             Assert.True(Game.Logged("OnPurchaseFailed: FAIL. Product: 'rubypackage', PurchaseFailureReason: PaymentDeclined"));
             Assert.Equal(0, Game.Int("RUBY"));
-            Assert.True(On("rubyPackageBtn"));
+            Assert.True(Game.Enabled("rubyPackageBtn"));
             Assert.True(Game.Logged("RestorePurchases FAIL. Not supported on this platform. Current = Android"));
         }
 
@@ -187,7 +186,7 @@ namespace Tests
             Assert.True(Game.Logged("Receipt is valid."));
             if (package == null) return;
             Assert.True(ObscuredPrefs.GetBool(package, false));
-            Assert.False(On(package.Substring(0, 1).ToLower() + package.Substring(1) + "Btn"));
+            Assert.False(Game.Enabled(package.Substring(0, 1).ToLower() + package.Substring(1) + "Btn"));
         }
 
         [Fact]
@@ -199,7 +198,7 @@ namespace Tests
                 ObscuredPrefs.SetBool("RubyPackage3000", true);
                 ObscuredPrefs.SetBool("NoAdsBuy", true);
             });
-            Assert.False(On("rubyPackageBtn") || On("rubyPackage3000Btn") || On("noAdsBtn"));
+            Assert.False(Game.Enabled("rubyPackageBtn") || Game.Enabled("rubyPackage3000Btn") || Game.Enabled("noAdsBtn"));
             Assert.Null(Game.Get<AdMob>("Admob").interstitial);
         }
 
@@ -210,7 +209,7 @@ namespace Tests
             UnityPurchasing.TestSetNextPurchasePaid();
             game.Do("click Purchaser.NoAdsBuy", "click MainButton.ItemUiOn");
             Assert.True(ObscuredPrefs.GetBool("NoAdsBuy", false));
-            Assert.False(On("noAdsBtn"));
+            Assert.False(Game.Enabled("noAdsBtn"));
             Assert.Null(Game.Get<AdMob>("Admob").interstitial);
             Assert.False(Game.Logged("showed interstitial"));
             Assert.Equal(0, Game.Int("touchCount"));
@@ -225,7 +224,7 @@ namespace Tests
             Assert.True(Game.Logged("Invalid receipt, not unlocking content"));
             Assert.Equal(0, Game.Int("RUBY"));
             Assert.False(ObscuredPrefs.GetBool("RubyPackage", false));
-            Assert.True(On("rubyPackageBtn"));
+            Assert.True(Game.Enabled("rubyPackageBtn"));
         }
 
         // ---- speed-hack quit
