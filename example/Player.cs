@@ -47,6 +47,8 @@ namespace Example
                 if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
                 Execute(line);
             }
+            // The input's end closes the app, and the saved values are written as at a quit.
+            ObscuredPrefs.Save();
         }
 
         public void Execute(string line)

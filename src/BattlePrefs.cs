@@ -10,6 +10,11 @@ public class BattlePrefs : MonoBehaviour
     public Text coinText;
     public Text rubyText;
 
+    void Start()
+    {
+        CoinCreate();
+    }
+
     public void CountPlusLong(string tag, long num)
     {
         ObscuredLong count = ObscuredPrefs.GetLong(tag, 0);

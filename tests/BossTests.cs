@@ -149,16 +149,17 @@ namespace Tests
         [InlineData("BossScene2", "DinoDeath", 1, 500000, "DinoBoss")]
         public void KillingTheBossShowsVictoryAndPaysRubiesAndCoins(string scene, string death, int kills, long coins, string saved)
         {
-            var game = Game.Start(scene);
+            var game = Game.Start(scene, () => ObscuredPrefs.SetLong("COIN", 4321));
+            Assert.Equal("4,321", Game.Text("coinText"));
             for (int i = 1; i < kills; i++) game.Do("click BossManager." + death);
             Assert.False(Popup("victoryUi").activeSelf);
             game.Do("click BossManager." + death);
             Assert.True(Popup("victoryUi").activeSelf);
             Assert.Equal(10, Game.Int("RUBY"));
-            Assert.Equal(coins, Game.Long("COIN"));
+            Assert.Equal(4321 + coins, Game.Long("COIN"));
             Assert.True(ObscuredPrefs.GetBool(saved, false));
             Assert.Equal("10", Game.Text("rubyText"));
-            Assert.Equal(coins.ToString("n0"), Game.Text("coinText"));
+            Assert.Equal((4321 + coins).ToString("n0"), Game.Text("coinText"));
         }
 
         [Theory]

@@ -99,8 +99,8 @@ namespace Tests
             Assert.Equal(1, Game.Int("QuestBasicShurikenCount"));
             Assert.Equal(1, Game.Int("RankShurikenCount"));
             Assert.True(ObscuredPrefs.GetBool("BOOLShuriken4", false));
-            Assert.True(Game.On("oneDogam") && Game.On("MainShurikenMove.dogams4"));
-            Assert.Equal("5. 톱니바퀴표창", Game.Text("dogamNameText0"));
+            Assert.True(Game.On("MainShurikenMove.oneDogam") && Game.On("MainShurikenMove.dogams4"));
+            Assert.Equal("5. 톱니바퀴표창", Game.Text("MainShurikenMove.dogamNameText0"));
             Assert.Equal("5. 톱니바퀴표창", Game.Text("dogamText4"));
             Assert.Equal(new[] { GoogleManager.achievement_1 }, PlayGamesPlatform.Achievements.Keys.ToArray());
         }
@@ -125,7 +125,7 @@ namespace Tests
         {
             Do(Start(1, ("Shuriken0", 2), ("BOOLShuriken1", true)), Drag);
             Assert.Equal(new[] { "Shuriken1" }, Tags());
-            Assert.False(Game.On("oneDogam"));
+            Assert.False(Game.On("MainShurikenMove.oneDogam"));
         }
 
         [Theory]

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using GooglePlayGames;
@@ -263,9 +264,10 @@ namespace Tests
         [Fact]
         public void TheOtherGiftsPayTen()
         {
-            Game.Start("MainScene").Do("click GiftManager.GiftGet 2", "wait 0.6");
-            Assert.Equal(10, Game.Int("RUBY"));
-            Assert.True(ObscuredPrefs.GetBool("Gift2", false));
+            Game.Start("MainScene").Do("click GiftManager.GiftGet 2", "wait 0.6", "click MainButton.GameExitButton");
+            string saved = File.ReadAllText(ObscuredPrefs.FilePath);
+            Assert.Contains("Gift2=bool:true", saved);
+            Assert.Contains("RUBY=int:10", saved);
         }
 
         // ---- artifacts (ArtifactManager)
@@ -350,8 +352,11 @@ namespace Tests
             Assert.True(Game.On("dogams5"));
             Assert.False(Game.On("dogams1"));
             Assert.Equal("6. 뿔전사슬라임", Game.Text("dogamNameText0"));
-            game.Do("click MainShurikenMove.DogamDestroy");
+            game.Do("click MainShurikenMove.DogamActive 2");
             Assert.False(Game.On("oneDogam"));
+            Assert.True(Game.On("MainShurikenMove.oneDogam"));
+            game.Do("click MainShurikenMove.DogamDestroy");
+            Assert.False(Game.On("MainShurikenMove.oneDogam"));
         }
 
         // ---- sound switches (SoundManager)

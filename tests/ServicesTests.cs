@@ -70,8 +70,9 @@ namespace Tests
         public void CloudSaveThenLoadRestoresTheSavedValuesAndReloadsTheTitle()
         {
             var game = Game.Start("MainScene", () => { ObscuredPrefs.SetLong("COIN", 1234); ObscuredPrefs.SetInt("RUBY", 7); });
+            Assert.Empty(Example.Player.Screen("cloudNotice"));
             game.Do("click GoogleManager.Save");
-            Assert.Equal("클라우드 저장 완료", Game.Text("cloudNoticeText"));
+            Assert.Contains("cloudNoticeText: \"클라우드 저장 완료\"", Example.Player.Screen("cloudNotice"));
             Assert.True(Game.Enabled("cloudNotice"));
             string saved = File.ReadAllText(Directory.GetFiles(PlayGamesPlatform.SavedGamesFolder, "*.sav").Single());
             Assert.StartsWith("GDv1:LONG#COIN#1234@INT#", saved);

@@ -1,5 +1,6 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -25,6 +26,7 @@ namespace Tests
             game.Wait(3f);
             Assert.Equal("version " + Application.version, Game.Text("loadingText2"));
             Assert.StartsWith("주의", Game.Text("loadingText3"));
+            Assert.Equal(1f, Game.Get<Text>("loadingText3").color.a);
             Assert.NotEqual(Vector3.zero, Game.Find("shuriken").transform.eulerAngles);
             game.Do("press 0 0", "release 0 0", "wait 0.1");
             Assert.Equal("MainScene", Engine.SceneName);

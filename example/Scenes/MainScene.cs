@@ -49,8 +49,6 @@ namespace Example
             pf.successParticle = Example.Build.Prefab("successParticle");
             pf.failParticle = Example.Build.Prefab("failParticle");
             im.ruby = quest.ruby = gift.ruby = Example.Build.Prefab("ruby");
-            pf.oneDogam = move.oneDogam = Example.Build.Obj("oneDogam", null, null, false);
-            pf.dogamNameText = move.dogamNameText = Example.Build.Many("dogamNameText", 2, n => Example.Build.Text(n));
 
             var finger = Example.Build.Obj("finger", null, null, false);
             tutorial.sr = finger.AddComponent<SpriteRenderer>();
@@ -61,7 +59,7 @@ namespace Example
             {
                 ["ShurikenLevelText"] = Tiers, ["ShurikenCoin"] = Tiers, ["ShurikenPersent"] = Tiers, ["levelText"] = Tiers,
                 ["ShurikenButton"] = Tiers, ["dogamBackImage"] = Tiers, ["dogamImage"] = Tiers, ["dogamText"] = Tiers,
-                ["shurikenLevelUpUi"] = Tiers, ["same"] = 0, ["dogams"] = Tiers,
+                ["shurikenLevelUpUi"] = Tiers, ["same"] = 0, ["dogams"] = Tiers, ["dogamNameText"] = 2,
                 ["dogamMonsterBackImage"] = Monsters, ["dogamMonsterImage"] = Monsters, ["dogamMonsterText"] = Monsters,
                 ["itemBtn"] = 15, ["itemText"] = 15, ["itemPriceText"] = 15, ["itemBuyText"] = 15, ["itemLevelText"] = 15,
                 ["margnetOnOffSp"] = 2, ["autoCreateOnOffSp"] = 2, ["fastGrowOnOffSp"] = 2, ["mimicOnOffSp"] = 2,
@@ -71,12 +69,12 @@ namespace Example
                 ["artifactUi"] = 9, ["artifactImage"] = 9, ["artifactText"] = 9, ["artifactLevelText"] = 9, ["artifactSprite"] = 9, ["artifactUiText"] = 2,
                 ["BtnArr"] = 2, ["BtnArr2"] = 2, ["BtnText"] = 2, ["rubyText"] = 2, ["inappText"] = 9,
             };
-            // The monster pages share Prefs.dogams with the star pages: one more page than monsters.
+            // Prefs.dogams holds the monster pages: one more page than monsters.
             var monsterSizes = new Dictionary<string, int>(sizes) { ["dogams"] = Monsters + 1 };
-            Example.Build.Wire(pf, monsterSizes, "popupBar", "popupBarUi", "dogams", "shurikenLevelUpUi", "dogamImage", "dogamMonsterImage");
+            Example.Build.Wire(pf, monsterSizes, "oneDogam", "popupBar", "popupBarUi", "dogams", "shurikenLevelUpUi", "dogamImage", "dogamMonsterImage");
             Example.Build.Wire(im, sizes, "hugwang", "margnetUi", "autoCreateUi", "fastGrowUi", "mimicUi");
             Example.Build.Wire(create, sizes);
-            Example.Build.Wire(move, new Dictionary<string, int>(sizes), "dogams");
+            Example.Build.Wire(move, new Dictionary<string, int>(sizes), "oneDogam", "dogams");
             Example.Build.Wire(tutorial, sizes, "tutorialPopup");
             Example.Build.Wire(sound, sizes);
             Example.Build.Wire(quest, sizes, "notice", "shurikenBasicBtnOff", "shurikenIntermediateBtnOff", "shurikenAdvancedBtnOff",
@@ -96,7 +94,7 @@ namespace Example
             // Panels, notices, relic slots and encyclopedia pages are bare objects: a title text on
             // each lets the player's `show` list the ones that are open.
             var bare = typeof(MainButton).GetFields().Where(f => f.FieldType == typeof(GameObject)).Select(f => (GameObject)f.GetValue(button))
-                .Concat(new[] { quest.notice, gift.notice, pf.oneDogam, artifact.artifactUiDogam }).Concat(artifact.artifactUi).Concat(pf.dogams).Concat(move.dogams);
+                .Concat(new[] { quest.notice, gift.notice, pf.oneDogam, move.oneDogam, artifact.artifactUiDogam }).Concat(artifact.artifactUi).Concat(pf.dogams).Concat(move.dogams);
             foreach (var go in bare) go.AddComponent<Text>().text = go.name;
             // The quest gauges are filled images.
             foreach (var f in typeof(QuestManager).GetFields().Where(f => f.FieldType == typeof(Image))) ((Image)f.GetValue(quest)).filled = true;
@@ -104,8 +102,12 @@ namespace Example
             foreach (var i in new[] { create.shurikenCooltime, im.margnetBar, im.autoCreateBar, im.mimicBar }) i.filled = true;
             // The popup bar is tinted through its image.
             pf.popupBar.AddComponent<Image>();
-            // The encyclopedia pages and their name lines sit in the one-page popup.
-            foreach (var go in pf.dogams.Concat(move.dogams).Concat(pf.dogamNameText.Select(t => t.gameObject))) go.transform.SetParent(pf.oneDogam.transform);
+            // The monster and the star encyclopedia pages and their name lines sit in their own one-page popups.
+            foreach (var go in pf.dogams.Concat(pf.dogamNameText.Select(t => t.gameObject))) go.transform.SetParent(pf.oneDogam.transform);
+            foreach (var go in move.dogams.Concat(move.dogamNameText.Select(t => t.gameObject))) go.transform.SetParent(move.oneDogam.transform);
+            // The cloud notice's button and text sit in its popup.
+            google.cloudNotice.transform.SetParent(google.cloudNoticePopup.transform);
+            google.cloudNoticeText.transform.SetParent(google.cloudNoticePopup.transform);
             // Stage buttons start locked; saved StageN flags unlock them.
             foreach (var b in button.stageBtn) b.interactable = false;
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -44,7 +45,8 @@ namespace Example
             manager.shurikenPopup.color = new Color(1, 1, 1, 0);
             manager.explosion = Build.Obj("explosion", null, null, false);
             manager.loadingText = Build.Many("loadingText", 4, n => Build.Text(n));
-            foreach (var t in manager.loadingText) t.color = new Color(1, 1, 1, 0);
+            // Texts 0-2 fade in; the warning line (3) is shown from the start.
+            foreach (var t in manager.loadingText.Take(3)) t.color = new Color(1, 1, 1, 0);
         }
 
         static void Loader()
