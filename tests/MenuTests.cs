@@ -264,10 +264,11 @@ namespace Tests
         [Fact]
         public void TheOtherGiftsPayTen()
         {
-            Game.Start("MainScene").Do("click GiftManager.GiftGet 2", "wait 0.6", "click MainButton.GameExitButton");
-            string saved = File.ReadAllText(ObscuredPrefs.FilePath);
-            Assert.Contains("Gift2=bool:true", saved);
-            Assert.Contains("RUBY=int:10", saved);
+            var game = Game.Start("MainScene").Do("click GiftManager.GiftGet 2", "click MainButton.GameExitButton");
+            // The quit writes the claim; the gem pays when it lands.
+            Assert.Contains("Gift2=bool:true", File.ReadAllText(ObscuredPrefs.FilePath));
+            game.Wait(0.6f);
+            Assert.Contains("RUBY=int:10", File.ReadAllText(ObscuredPrefs.FilePath));
         }
 
         // ---- artifacts (ArtifactManager)
