@@ -6,7 +6,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     /// <summary>Holds a float. Exactly one implicit conversion each way with float, so mixed arithmetic and
     /// comparisons go through the primitive and pick the same overloads as plain float code.</summary>
     [Serializable]
-    public struct ObscuredFloat : IEquatable<ObscuredFloat>, IFormattable
+    public struct ObscuredFloat : IFormattable
     {
         private float value;
 
@@ -23,21 +23,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator float(ObscuredFloat obscured)
         {
             return obscured.value;
-        }
-
-        public bool Equals(ObscuredFloat other)
-        {
-            return value.Equals(other.value);
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ObscuredFloat && Equals((ObscuredFloat)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return value.GetHashCode();
         }
 
         public override string ToString()

@@ -6,7 +6,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     /// <summary>Holds an int. Exactly one implicit conversion each way with int, so mixed arithmetic and
     /// comparisons go through the primitive and pick the same overloads as plain int code.</summary>
     [Serializable]
-    public struct ObscuredInt : IEquatable<ObscuredInt>, IFormattable
+    public struct ObscuredInt : IFormattable
     {
         private int value;
 
@@ -33,21 +33,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static ObscuredInt operator --(ObscuredInt obscured)
         {
             return new ObscuredInt(obscured.value - 1);
-        }
-
-        public bool Equals(ObscuredInt other)
-        {
-            return value.Equals(other.value);
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ObscuredInt && Equals((ObscuredInt)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return value.GetHashCode();
         }
 
         public override string ToString()

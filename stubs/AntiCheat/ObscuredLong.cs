@@ -6,7 +6,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     /// <summary>Holds a long. Exactly one implicit conversion each way with long, so mixed arithmetic and
     /// comparisons go through the primitive and pick the same overloads as plain long code.</summary>
     [Serializable]
-    public struct ObscuredLong : IEquatable<ObscuredLong>, IFormattable
+    public struct ObscuredLong : IFormattable
     {
         private long value;
 
@@ -23,21 +23,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator long(ObscuredLong obscured)
         {
             return obscured.value;
-        }
-
-        public bool Equals(ObscuredLong other)
-        {
-            return value.Equals(other.value);
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ObscuredLong && Equals((ObscuredLong)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return value.GetHashCode();
         }
 
         public override string ToString()

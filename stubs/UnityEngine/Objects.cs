@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -230,41 +229,36 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         readonly MonoBehaviour owner;
-        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        readonly IEnumerator routine;
         internal bool done;
         double resumeAt;
         AsyncOperation waitOp;
-        Coroutine waitCo;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
 
-        internal bool Ready => !done && Engine.time >= resumeAt - 1e-6 && (waitOp == null || waitOp.isDone) && (waitCo == null || waitCo.done);
+        internal bool Ready => !done && Engine.time >= resumeAt - 1e-6 && (waitOp == null || waitOp.isDone);
 
         /// <summary>Runs the routine to its next yield and records what it waits for.</summary>
         internal void Advance()
         {
-            waitOp = null; waitCo = null;
-            while (!done && stack.Count > 0)
+            waitOp = null;
+            bool more;
+            try { more = routine.MoveNext(); }
+            catch (Exception e) { Engine.LogException(e); more = false; }
+            if (!more)
             {
-                var top = stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Engine.LogException(e); done = true; break; }
-                if (!more) { stack.Pop(); continue; }
-                object y = top.Current;
-                if (y is IEnumerator nested) { stack.Push(nested); continue; }
-                if (y is WaitForSeconds w) resumeAt = Engine.time + w.seconds;
-                else if (y is AsyncOperation op) waitOp = op;
-                else if (y is Coroutine c) waitCo = c;
-                else resumeAt = Engine.time + 1e-4;
+                done = true;
+                owner.coroutines.Remove(this);
                 return;
             }
-            done = true;
-            owner.coroutines.Remove(this);
+            object y = routine.Current;
+            if (y is WaitForSeconds w) resumeAt = Engine.time + w.seconds;
+            else if (y is AsyncOperation op) waitOp = op;
+            else resumeAt = Engine.time + 1e-4;
         }
     }
 
