@@ -44,30 +44,16 @@ namespace DG.Tweening
             sequence.Add(tween);
         }
 
-        /// <summary>Kills the playing tweens (not those inside a sequence) whose target is this object.</summary>
-        internal static int Kill(UnityEngine.Object target, bool complete)
+        /// <summary>Kills the playing tweens (not those inside a sequence) whose target is this object;
+        /// the next frame step drops them.</summary>
+        internal static void Kill(UnityEngine.Object target)
         {
-            int count = 0;
-            count += Kill(playing, target, complete);
-            count += Kill(fresh, target, complete);
-            return count;
-        }
-
-        private static int Kill(List<Tween> list, UnityEngine.Object target, bool complete)
-        {
-            int count = 0;
-            for (int i = list.Count - 1; i >= 0; i--)
-            {
-                Tween tween = list[i];
-                if (tween.killed || !ReferenceEquals(tween.target, target))
-                    continue;
-                if (complete && !tween.TargetGone)
-                    tween.Complete();
-                tween.killed = true;
-                list.RemoveAt(i);
-                count++;
-            }
-            return count;
+            foreach (Tween tween in playing)
+                if (ReferenceEquals(tween.target, target))
+                    tween.killed = true;
+            foreach (Tween tween in fresh)
+                if (ReferenceEquals(tween.target, target))
+                    tween.killed = true;
         }
 
         private static void OnTick()

@@ -8,14 +8,8 @@ namespace DG.Tweening
     /// <summary>How DOLocalRotate reads its end value.</summary>
     public enum RotateMode
     {
-        /// <summary>Goes to the end angles by the shortest way on each axis.</summary>
-        Fast,
         /// <summary>Goes from the start angles to the end angles as written, past 360 if need be.</summary>
-        FastBeyond360,
-        /// <summary>The end value is added to the start angles.</summary>
-        WorldAxisAdd,
-        /// <summary>The end value is added to the start angles.</summary>
-        LocalAxisAdd
+        FastBeyond360
     }
 
     /// <summary>Anything the frame step can play: a Tweener or a Sequence.</summary>
@@ -57,9 +51,6 @@ namespace DG.Tweening
         /// <summary>Moves the tween on by dt seconds. Returns -1 while it still runs, or, once it has
         /// reached its end value, the part of dt left over (0 or more).</summary>
         internal abstract double Advance(double dt);
-
-        /// <summary>Jumps to the end value at once.</summary>
-        internal abstract void Complete();
     }
 
     /// <summary>One value going from its start (read when the tween begins) to its end, linearly.</summary>
@@ -98,13 +89,6 @@ namespace DG.Tweening
             }
             apply((float)(elapsed / duration));
             return -1;
-        }
-
-        internal override void Complete()
-        {
-            if (!begun)
-                Begin();
-            apply(1f);
         }
     }
 
@@ -145,19 +129,6 @@ namespace DG.Tweening
                 dt = left;
             }
             return dt;
-        }
-
-        internal override void Complete()
-        {
-            if (!begun)
-                Begin();
-            for (; index < children.Count; index++)
-            {
-                Tween child = children[index];
-                if (!child.killed && !child.TargetGone)
-                    child.Complete();
-                child.killed = true;
-            }
         }
     }
 }
