@@ -16,7 +16,6 @@ namespace GooglePlayGames
         static readonly string DefaultSavedGamesFolder = Path.Combine(Path.GetTempPath(), "PlayGamesSavedGames");
 
         static PlayGamesPlatform instance;
-        static PlayGamesClientConfiguration configuration;
 
         /// <summary>Host setting: the folder that holds one file per saved game. Kept across engine resets.</summary>
         public static string SavedGamesFolder = DefaultSavedGamesFolder;
@@ -35,7 +34,6 @@ namespace GooglePlayGames
         static void Reset()
         {
             instance = null;
-            configuration = default(PlayGamesClientConfiguration);
             DebugLogEnabled = false;
             Achievements.Clear();
             Scores.Clear();
@@ -52,9 +50,9 @@ namespace GooglePlayGames
             }
         }
 
+        /// <summary>The stand-in has nothing to configure.</summary>
         public static void InitializeInstance(PlayGamesClientConfiguration config)
         {
-            configuration = config;
         }
 
         /// <summary>Makes this platform the one Social forwards to.</summary>
@@ -123,21 +121,21 @@ namespace GooglePlayGames
         /// <summary>Prints the recorded achievements in place of the achievements screen.</summary>
         public void ShowAchievementsUI()
         {
-            var ids = new List<string>(Achievements.Keys);
-            ids.Sort(StringComparer.Ordinal);
-            var lines = new List<string>();
-            foreach (string id in ids) lines.Add(id + " " + Achievements[id] + "%");
-            Debug.Log("Play Games achievements: " + (lines.Count == 0 ? "none" : string.Join(", ", lines)));
+            Debug.Log("Play Games achievements: " + Listing(Achievements, "%"));
         }
 
         /// <summary>Prints the recorded scores in place of the leaderboard screen.</summary>
         public void ShowLeaderboardUI()
         {
-            var ids = new List<string>(Scores.Keys);
+            Debug.Log("Play Games leaderboards: " + Listing(Scores, ""));
+        }
+
+        /// <summary>"id value+unit" for each id in order, or "none".</summary>
+        static string Listing<T>(Dictionary<string, T> values, string unit)
+        {
+            var ids = new List<string>(values.Keys);
             ids.Sort(StringComparer.Ordinal);
-            var lines = new List<string>();
-            foreach (string id in ids) lines.Add(id + " " + Scores[id]);
-            Debug.Log("Play Games leaderboards: " + (lines.Count == 0 ? "none" : string.Join(", ", lines)));
+            return ids.Count == 0 ? "none" : string.Join(", ", ids.ConvertAll(id => id + " " + values[id] + unit));
         }
     }
 

@@ -12,8 +12,8 @@ namespace SmartLocalization
     /// <summary>
     /// Made on first use of <see cref="Instance"/> with the game's own language, ko-KR; dropped on
     /// Engine.Resetting. A language file is UTF-8, one <c>key=value</c> a line (the key ends at the
-    /// first '='; the value is kept as written, spaces too); in a value <c>\n</c> stands for a line
-    /// break and <c>\\</c> for a backslash; blank lines and lines starting with '#' are skipped.
+    /// first '='; the value is kept as written, spaces too); blank lines and lines starting with
+    /// '#' are skipped.
     /// GetTextValue of a key the language lacks returns the key itself, so a missing text shows up
     /// on screen instead of vanishing.
     /// </summary>
@@ -102,28 +102,9 @@ namespace SmartLocalization
                 int eq = line.IndexOf('=');
                 if (eq <= 0)
                     continue;
-                result[line.Substring(0, eq).Trim()] = Unescape(line.Substring(eq + 1));
+                result[line.Substring(0, eq).Trim()] = line.Substring(eq + 1);
             }
             return result;
-        }
-
-        private static string Unescape(string value)
-        {
-            if (value.IndexOf('\\') < 0)
-                return value;
-            StringBuilder sb = new StringBuilder(value.Length);
-            for (int i = 0; i < value.Length; i++)
-            {
-                char c = value[i];
-                if (c == '\\' && i + 1 < value.Length)
-                {
-                    char next = value[i + 1];
-                    if (next == 'n') { sb.Append('\n'); i++; continue; }
-                    if (next == '\\') { sb.Append('\\'); i++; continue; }
-                }
-                sb.Append(c);
-            }
-            return sb.ToString();
         }
     }
 }

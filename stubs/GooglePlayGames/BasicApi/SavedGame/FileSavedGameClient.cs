@@ -24,8 +24,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
         {
             public string Filename { get; private set; }
             public string Path { get; private set; }
-            public string Description;
-            public TimeSpan PlayedTime;
 
             public FileMetadata(string filename, string path)
             {
@@ -115,7 +113,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
             callback(SavedGameRequestStatus.Success, ForName(filename));
         }
 
-        /// <summary>Writes the bytes to the saved game's file.</summary>
+        /// <summary>Writes the bytes to the saved game's file (the metadata update is not kept).</summary>
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata,
             byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
@@ -141,8 +139,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
                 callback(SavedGameRequestStatus.InternalError, null);
                 return;
             }
-            if (updateForMetadata.Description != null) file.Description = updateForMetadata.Description;
-            if (updateForMetadata.PlayedTime.HasValue) file.PlayedTime = updateForMetadata.PlayedTime.Value;
             Debug.Log("Play Games: saved game " + file.Filename + " written (" + updatedBinaryData.Length + " bytes)");
             callback(SavedGameRequestStatus.Success, file);
         }

@@ -50,35 +50,24 @@ namespace GooglePlayGames.BasicApi.SavedGame
         void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback);
     }
 
-    /// <summary>New description and played time for a saved game, applied by CommitUpdate.</summary>
+    /// <summary>A saved game's new description and played time; the file stand-in keeps only the bytes.</summary>
     public struct SavedGameMetadataUpdate
     {
-        internal string Description;
-        internal TimeSpan? PlayedTime;
-
         public struct Builder
         {
-            string description;
-            TimeSpan? playedTime;
-
             public Builder WithUpdatedDescription(string description)
             {
-                this.description = description;
                 return this;
             }
 
             public Builder WithUpdatedPlayedTime(TimeSpan playedTime)
             {
-                this.playedTime = playedTime;
                 return this;
             }
 
             public SavedGameMetadataUpdate Build()
             {
-                SavedGameMetadataUpdate update = new SavedGameMetadataUpdate();
-                update.Description = description;
-                update.PlayedTime = playedTime;
-                return update;
+                return new SavedGameMetadataUpdate();
             }
         }
     }
