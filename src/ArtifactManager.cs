@@ -69,7 +69,7 @@ public class ArtifactManager : MonoBehaviour
         pf.SuccessParticleOn();
         artifactUiDogam.SetActive(true);
         artifactUiText[0].text = artifactName[i];
-        artifactUiText[1].text = artifactName[i];
+        artifactUiText[1].text = artifactInfo[i];
         artifactUiImage.sprite = artifactSprite[i];
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -367,15 +368,15 @@ public class GoogleManager : MonoBehaviour {
             {
 
                 case "LONG":
-                    // Each value is parsed with the current culture. A value that fails to parse
-                    // throws, and the remaining entries are not applied.
+                    // Each value is parsed with the current culture, floats with the invariant one.
+                    // A value that fails to parse throws, and the remaining entries are not applied.
                     ObscuredPrefs.SetLong(tempStr2[1], long.Parse(tempStr2[2]));
                     break;
                 case "INT":
                     ObscuredPrefs.SetInt(tempStr2[1], int.Parse(tempStr2[2]));
                     break;
                 case "FLOAT":
-                    ObscuredPrefs.SetFloat(tempStr2[1], float.Parse(tempStr2[2]));
+                    ObscuredPrefs.SetFloat(tempStr2[1], float.Parse(tempStr2[2], CultureInfo.InvariantCulture));
                     break;
 
                 case "BOOL":
@@ -462,9 +463,8 @@ public class GoogleManager : MonoBehaviour {
         m_value += "@INT#QuestBasicTimeCount#" + ObscuredPrefs.GetInt("QuestBasicTimeCount", 0);
         m_value += "@INT#QuestIntermediateTimeCount#" + ObscuredPrefs.GetInt("QuestIntermediateTimeCount", 0);
         m_value += "@INT#QuestAdvancedTimeCount#" + ObscuredPrefs.GetInt("QuestAdvancedTimeCount", 0);
-        // The float is written with the current culture's format, and ValueCut parses it the same
-        // way.
-        m_value += "@FLOAT#CREATETIME#" + ObscuredPrefs.GetFloat("CREATETIME", 7);
+        // The float is written in the invariant format, the one ValueCut parses it with.
+        m_value += "@FLOAT#CREATETIME#" + ObscuredPrefs.GetFloat("CREATETIME", 7).ToString(CultureInfo.InvariantCulture);
         m_value += "@BOOL#MiniGame#" + ObscuredPrefs.GetBool("MiniGame", false);
 
         m_value += "@BOOL#SlimeBoss#" + ObscuredPrefs.GetBool("SlimeBoss", false);
@@ -679,6 +679,8 @@ public class GoogleManager : MonoBehaviour {
         }
         else
         {
+            cloudNotice.interactable = true;
+            cloudNoticeText.text = "클라우드 저장 실패";
             Debug.LogWarning("Error reading game: " + _status);
         }
     }
@@ -743,7 +745,7 @@ public class GoogleManager : MonoBehaviour {
             // The fields are joined with ':', so the data must not contain ':'. Otherwise
             // FromString would take only the part before the first ':' as data.
             string ret = HEADER + ":" + data;
-            ret = ret + ":" + TotalPlayingTime.TotalMilliseconds;
+            ret = ret + ":" + TotalPlayingTime.TotalMilliseconds.ToString(CultureInfo.InvariantCulture);
             return ret;
         }
 
@@ -776,7 +778,7 @@ public class GoogleManager : MonoBehaviour {
             gd.data = parts[1];
             // Assumes a third ':'-separated part exists and is a number. Without it, Split leaves
             // no parts[2], and the index or the parse throws.
-            double timeMsec = double.Parse(parts[2]);
+            double timeMsec = double.Parse(parts[2], CultureInfo.InvariantCulture);
             // Negative stored times are clamped to zero.
             gd.playingTime = TimeSpan.FromMilliseconds((timeMsec > 0) ? timeMsec : 0);
             gd.loadedTime = DateTime.Now;

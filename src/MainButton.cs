@@ -478,8 +478,9 @@ public class MainButton : MonoBehaviour
             //슬라임 보스
             if (ObscuredPrefs.GetBool("SlimeBoss", false))
             {
-                // This counter has the same tick, reset and display rules as the mini game
-                // counter, but with a fixed 600 seconds and no artifact reduction.
+                // This counter has the same tick and reset rules as the mini game counter, but with a
+                // fixed 600 seconds and no artifact reduction; after the reset the label stays on
+                // the available text.
                 ObscuredInt timeCount = ObscuredPrefs.GetInt("SlimeBossTime", 600);
 
                 timeCount--;
@@ -498,7 +499,8 @@ public class MainButton : MonoBehaviour
 
                 float minute = Mathf.FloorToInt(ObscuredPrefs.GetInt("SlimeBossTime", 600) / 60);
                 float second = ObscuredPrefs.GetInt("SlimeBossTime", 600) % 60;
-                slimeBossTime.text = "입장까지 남은 시간 : " + string.Format("{0:00}:{1:00}", minute, second);
+                if (timeCount >= 0)
+                    slimeBossTime.text = "입장까지 남은 시간 : " + string.Format("{0:00}:{1:00}", minute, second);
             }
 
             //다이노 보스
@@ -524,7 +526,8 @@ public class MainButton : MonoBehaviour
 
                 float minute = Mathf.FloorToInt(ObscuredPrefs.GetInt("DinoBossTime", 600) / 60);
                 float second = ObscuredPrefs.GetInt("DinoBossTime", 600) % 60;
-                dinoBossTime.text = "입장까지 남은 시간 : " + string.Format("{0:00}:{1:00}", minute, second);
+                if (timeCount >= 0)
+                    dinoBossTime.text = "입장까지 남은 시간 : " + string.Format("{0:00}:{1:00}", minute, second);
             }
         }
     }

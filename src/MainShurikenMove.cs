@@ -253,7 +253,7 @@ public class MainShurikenMove : MonoBehaviour
                 // r is 1..100, so the skip chance is (percent + artifact bonus)%, e.g. 30 + 10
                 // gives 40 of 100 rolls.
                 int r = Random.Range(1, 101);
-                if (percent + artiFactfastGrow > r)
+                if (percent + artiFactfastGrow >= r)
                 {
                     bool fastGrowOnOff = ObscuredPrefs.GetBool("FASTGROWONOFF", true);
                     // When the player has switched the skip off, the roll is ignored and a normal

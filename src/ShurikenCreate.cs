@@ -220,7 +220,7 @@ public class ShurikenCreate : MonoBehaviour
         }
         else
         {
-            StartCoroutine(ShurikenFail(shurikenCountText));
+            StartCoroutine(ShurikenFail2(shurikenCountText));
         }
     }
 

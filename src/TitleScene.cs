@@ -21,9 +21,10 @@ public class TitleScene : MonoBehaviour {
 	}
 	void OnGUI()
 	{
+		// OnGUI runs for several events a frame; only the repaint advances and draws the fade.
+		if (Event.current.type != EventType.Repaint) return;
 		time += Time.deltaTime;
-		// At 0.5 per second a full fade takes two seconds; both counters advance once per OnGUI
-		// call, which can run several times a frame.
+		// At 0.5 per second a full fade takes two seconds; both counters advance once per frame.
 		alpha += fadeDir * fadeSpeed * Time.deltaTime;
 		alpha = Mathf.Clamp01 (alpha);
 		GUI.skin = null;

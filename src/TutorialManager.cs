@@ -72,8 +72,8 @@ public class TutorialManager : MonoBehaviour {
 			}
 
 			// Jumps straight to step 3, skipping 2, and starts the drag hint that loops until
-			// isBool is set.
-			if (pf.shurikenCount >= 2 && tuto >= 1 && tuto < 3) {
+			// isBool is set. A restart at step 3 before the first merge shows it again.
+			if (pf.shurikenCount >= 2 && tuto >= 1 && (tuto < 3 || !ObscuredPrefs.GetBool ("BOOLShuriken1", false))) {
 
 				sr.flipY = false;
 				finger.SetActive (true);
@@ -83,6 +83,7 @@ public class TutorialManager : MonoBehaviour {
 				battleBtn.interactable = false;
 
 				fingerAni.Stop();
+				StopAllCoroutines ();
 				StartCoroutine (ShurikenToShuriken ());
 			}
 

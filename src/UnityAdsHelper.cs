@@ -43,7 +43,7 @@ public class UnityAdsHelper : MonoBehaviour
 
         if (Advertisement.isSupported && !Advertisement.isInitialized)
         {
-            Advertisement.Initialize(gameId, false);
+            Advertisement.Initialize(gameId, testMode);
         }
 
         // Restores locks from the last session; countdowns resume from the saved value.

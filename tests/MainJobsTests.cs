@@ -328,6 +328,13 @@ namespace Tests
         }
 
         [Fact]
+        public void ARestartAtStepThreeBeforeAMergeShowsTheMergeHintAgain()
+        {
+            Start(1, ("TUTORIAL", 3), ("Shuriken0", 2));
+            Assert.Equal("표창을 손가락으로 잡고 겹쳐보세요", Game.Text("tutorialText"));
+        }
+
+        [Fact]
         public void AtStepFiveAnUpgradeOfTheFirstTierEndsTheTutorial()
         {
             var game = Start(1, ("TUTORIAL", 5), ("COIN", 10L));

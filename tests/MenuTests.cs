@@ -78,7 +78,7 @@ namespace Tests
         public void SavedStagesUnlockTheirButtonsAndCooldownsCountDownToReady()
         {
             var game = Game.Start("MainScene", () => Game.Save(("Stage10", true), ("Stage320", true),
-                ("SlimeBoss", true), ("SlimeBossTime", 1), ("MiniGame", true), ("MiniGameTime", 61)));
+                ("SlimeBoss", true), ("SlimeBossTime", 1), ("DinoBoss", true), ("DinoBossTime", 0), ("MiniGame", true), ("MiniGameTime", 61)));
             Assert.True(Game.Enabled("stageBtn0") && Game.Enabled("stageBtn31"));
             Assert.False(Game.Enabled("stageBtn1"));
             Assert.False(Game.On("stageLock0"));
@@ -91,6 +91,7 @@ namespace Tests
             Assert.Equal("입장 가능", Game.Text("dinoBossTime"));
             game.Wait(1f);
             Assert.True(Game.Enabled("slimeBtn"));
+            Assert.Equal("입장 가능", Game.Text("slimeBossTime"));
             Assert.Equal("입장 가능", Game.Text("slimeCheckText"));
             Assert.Equal(600, Game.Int("SlimeBossTime"));
             Assert.Equal("쿨타임 00:59", Game.Text("miniGameSecond"));

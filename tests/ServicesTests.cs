@@ -98,6 +98,19 @@ namespace Tests
             Assert.Equal(3, Game.Int("RUBY"));
         }
 
+        [Fact]
+        public void ALoadWhoseReadFailsLetsTheNoticeBeClosed()
+        {
+            var game = Game.Start("MainScene");
+            game.Do("click GoogleManager.Save");
+            string saved = Directory.GetFiles(PlayGamesPlatform.SavedGamesFolder, "*.sav").Single();
+            using (File.Open(saved, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                game.Do("click GoogleManager.Load", "wait 0.1");
+            Assert.True(Game.Logged("Error reading game: InternalError"));
+            Assert.True(Game.Enabled("cloudNotice"));
+            Assert.Contains("cloudNoticeText: \"클라우드 저장 실패\"", Example.Player.Screen("cloudNotice"));
+        }
+
         // ---- rewarded ads
 
         [Fact]

@@ -53,6 +53,15 @@ namespace UnityEngine
         public static void DrawTexture(Rect position, Texture image) { }
     }
 
+    /// <summary>The GUI event OnGUI is handling: the engine sends a layout and then a repaint each frame.</summary>
+    public class Event
+    {
+        public static Event current { get; internal set; }
+        public EventType type { get; internal set; }
+    }
+
+    public enum EventType { Layout, Repaint }
+
     [AttributeUsage(AttributeTargets.Field)]
     public class PropertyAttribute : Attribute { }
 
