@@ -22,8 +22,8 @@ public partial class Prefs : MonoBehaviour
     {
         for (var i = 0; i < shurikenPrefab.Length; i++)
         {
-            var isTrue = ObscuredPrefs.GetBool("BOOLShuriken" + i, false);
-            if (isTrue)
+            var isUnlocked = ObscuredPrefs.GetBool("BOOLShuriken" + i, false);
+            if (isUnlocked)
             {
                 dogamImage[i].gameObject.SetActive(true);
                 dogamText[i].text = (i + 1) + ". " + shurikenName[i];
@@ -42,8 +42,8 @@ public partial class Prefs : MonoBehaviour
     {
         for (var i = 0; i < dogamMonsterImage.Length; i++)
         {
-            var isTrue = ObscuredPrefs.GetBool("BOOLMonster" + i, false);
-            if (isTrue)
+            var isUnlocked = ObscuredPrefs.GetBool("BOOLMonster" + i, false);
+            if (isUnlocked)
             {
                 dogamMonsterImage[i].gameObject.SetActive(true);
                 // The catalog numbering is 1-based for display while keys stay 0-based.
@@ -58,7 +58,7 @@ public partial class Prefs : MonoBehaviour
     {
         sm.BuyBTN();
 
-        int output = 0;
+        int shurikenIndex = 0;
         if(prefs.Length >= 12)
         {
             // Characters from index 10 onward are read as the shuriken index, so the argument must
@@ -66,16 +66,16 @@ public partial class Prefs : MonoBehaviour
             // (length 11) gives 7 and "ShurikenLV12" (length 12) gives 12. A string shorter than
             // 11 characters throws ArgumentOutOfRangeException, a non-digit throws
             // FormatException, and anything past index 11 is ignored.
-            output = int.Parse(prefs.Substring(10, 2));
+            shurikenIndex = int.Parse(prefs.Substring(10, 2));
         }
         else
         {
-            output = int.Parse(prefs.Substring(10, 1));
+            shurikenIndex = int.Parse(prefs.Substring(10, 1));
         }
         
         // An index outside 0..23 matches no case and does nothing, but the button sound above has
         // already played.
-        switch (output)
+        switch (shurikenIndex)
         {
             case 0:
                 // Both cost lookups run before ShurikenLevelUp2 checks the coin balance. So each
@@ -239,10 +239,10 @@ public partial class Prefs : MonoBehaviour
     /// OnEnable-driven effect therefore restarts even when the popup is already visible. The parent
     /// popupBarUi is cycled first, then popupBar.
     /// </summary>
-    public void PopupBarCreate(Color _color, string _string)
+    public void PopupBarCreate(Color color, string message)
     {
-        popupBar.GetComponent<Image>().color = _color;
-        popupText.text = _string;
+        popupBar.GetComponent<Image>().color = color;
+        popupText.text = message;
         popupBarUi.gameObject.SetActive(false);
         popupBarUi.gameObject.SetActive(true);
         popupBar.gameObject.SetActive(false);
@@ -492,7 +492,7 @@ public partial class Prefs : MonoBehaviour
                     firstPositionY = 1f;
                 }
 
-                GameObject shurikenClone = Instantiate(shurikenPrefab[j], new Vector2(firstPositionX, firstPositionY), Quaternion.identity) as GameObject;
+                GameObject shurikenClone = Instantiate(shurikenPrefab[j], new Vector2(firstPositionX, firstPositionY), Quaternion.identity);
                 shurikenList.Add(shurikenClone);
                 shurikenCount++;
                 // The label is refreshed for each spawned shuriken, not once at the end.

@@ -29,7 +29,7 @@ public partial class Prefs : MonoBehaviour
             return;
         }
 
-        List<int> num = new List<int>();
+        List<int> tiers = new List<int>();
         if (shurikenCount != 0)
         {
             foreach (GameObject obj in shurikenList)
@@ -39,25 +39,25 @@ public partial class Prefs : MonoBehaviour
                 // and "Shuriken7" gives 7.
                 if (obj.tag.Length > 9)
                 {
-                    num.Add(int.Parse(obj.tag.Substring(8, 2)));
+                    tiers.Add(int.Parse(obj.tag.Substring(8, 2)));
                 }
                 else
                 {
-                    num.Add(int.Parse(obj.tag.Substring(8)));
+                    tiers.Add(int.Parse(obj.tag.Substring(8)));
                 }
             }
 
             // Ascending order makes the lowest tiers merge first.
-            num.Sort();
+            tiers.Sort();
 
-            for (int i = 0; i < num.Count; i++)
+            for (int i = 0; i < tiers.Count; i++)
             {
                 // j restarts for each tier, so a pair is only ever two stars with the same tag.
                 int j = 0;
                 foreach (GameObject obj in shurikenList)
                 {
                     // Shuriken23 is never paired, so stars of that tier are never pulled together.
-                    if (obj.tag == "Shuriken" + num[i] && obj.tag != "Shuriken23")
+                    if (obj.tag == "Shuriken" + tiers[i] && obj.tag != "Shuriken23")
                     {
                         same[j] = obj.gameObject;
                         j++;
@@ -83,12 +83,12 @@ public partial class Prefs : MonoBehaviour
 
                             same[0].transform.DOMove(new Vector2(x, y), 1f);
                             same[1].transform.DOMove(new Vector2(x, y), 1f);
-                            GameObject obj1 = Instantiate(margnet, new Vector2(x, y), Quaternion.identity);
-                            Destroy(obj1, 1f);
+                            GameObject magnetEffect = Instantiate(margnet, new Vector2(x, y), Quaternion.identity);
+                            Destroy(magnetEffect, 1f);
 
                             // Passes tier minus one. ShurikenDelete adds 1 back before calling
                             // FastGrowStart.
-                            StartCoroutine(ShurikenDelete(same, num[i] - 1, new Vector2(x, y)));
+                            StartCoroutine(ShurikenDelete(same, tiers[i] - 1, new Vector2(x, y)));
 
                             ShurikenCountText();
                             sm.CreateSound();
@@ -124,7 +124,7 @@ public partial class Prefs : MonoBehaviour
     {
         msm.NewShuriken(shurikenPrefab + 2, shurikenPos);
 
-        GameObject obj = Instantiate(fireSmoke, shurikenPos, Quaternion.identity);
+        Instantiate(fireSmoke, shurikenPos, Quaternion.identity);
         Destroy(h, 1f);
     }
 
@@ -135,7 +135,7 @@ public partial class Prefs : MonoBehaviour
     {
         msm.NewShuriken(shurikenPrefab + 2, shurikenPos);
 
-        GameObject obj = Instantiate(smoke, shurikenPos, Quaternion.identity);
+        Instantiate(smoke, shurikenPos, Quaternion.identity);
         Destroy(h, 1f);
     }
 }
