@@ -218,8 +218,8 @@ public class BossManager : MonoBehaviour
 	//파티클 생성
 	public void ParticleCreate(Vector2 pos)
 	{
-		Transform a = sp.Spawn("smoke", pos, Quaternion.identity);
-		StartCoroutine(ParticleOff(a, 0.5f));
+		Transform particle = sp.Spawn("smoke", pos, Quaternion.identity);
+		StartCoroutine(ParticleOff(particle, 0.5f));
 	}
 
 	//파티클삭제 코루틴
@@ -237,13 +237,13 @@ public class BossManager : MonoBehaviour
 	//UI 생성
 	public void UICreate(Vector2 pos, string st, bool cri)
 	{
-		Transform a = uiSp.Spawn("DamageText");
-		a.position = pos;
-		a.localScale = Vector2.one;
+		Transform damageTextTr = uiSp.Spawn("DamageText");
+		damageTextTr.position = pos;
+		damageTextTr.localScale = Vector2.one;
 		// The text is returned to the pool after 0.7 seconds, whether or not any tween on it has
 		// finished.
-		StartCoroutine(UiOff(a, 0.7f));
-		Text dmText = a.GetComponent<Text>();
+		StartCoroutine(UiOff(damageTextTr, 0.7f));
+		Text dmText = damageTextTr.GetComponent<Text>();
 		if (cri)
 		{
 			dmText.text = st.ToString();
@@ -266,13 +266,13 @@ public class BossManager : MonoBehaviour
 	//코인 생성
 	public void CoinCreate(Vector2 pos, long _coin, int _coinPersent)
 	{
-		Transform a = coinSp.Spawn("coin");
-		a.position = pos;
+		Transform coin = coinSp.Spawn("coin");
+		coin.position = pos;
 		// The move, the despawn and the coin text refresh all use 0.8 seconds, so the coin
 		// vanishes just as it reaches the counter.
-		a.DOMove(coinUiTr.position, 0.8f);
+		coin.DOMove(coinUiTr.position, 0.8f);
 		StartCoroutine(GoldPlus(_coin, _coinPersent));
-		StartCoroutine(CoinOff(a, 0.8f));
+		StartCoroutine(CoinOff(coin, 0.8f));
 		StartCoroutine(TextChange(0.8f));
 	}
 
@@ -310,8 +310,8 @@ public class BossManager : MonoBehaviour
 	{
 		for (int k = 0; k < shuriken.Length; k++)
 		{
-			ObscuredInt a = ObscuredPrefs.GetInt("Shuriken" + k, 0);
-			for (int i = 0; i < a; i++)
+			ObscuredInt storedCount = ObscuredPrefs.GetInt("Shuriken" + k, 0);
+			for (int i = 0; i < storedCount; i++)
 			{
 				// This adds one per stored star, so the total equals the sum of all Shuriken keys.
 				shurikenCount += 1;
@@ -363,12 +363,12 @@ public class BossManager : MonoBehaviour
 				}
 
 				Vector2 pos = new Vector2(x, y);
-				Transform prefab = sp.Spawn("Shuriken_" + k, pos, Quaternion.identity);
+				Transform star = sp.Spawn("Shuriken_" + k, pos, Quaternion.identity);
 				// FlyBefore marks a star that can still be grabbed. Update ignores touches on
 				// FlyAfter and Monster layers.
-				prefab.gameObject.layer = LayerMask.NameToLayer("FlyBefore");
+				star.gameObject.layer = LayerMask.NameToLayer("FlyBefore");
 				ParticleCreate(pos);
-				shurikenList.Add(prefab);
+				shurikenList.Add(star);
 			}
 		}
 	}
@@ -443,9 +443,8 @@ public class BossManager : MonoBehaviour
 
 		if (Input.GetMouseButtonDown(0))
 		{
-			Vector2 vs = cm.ScreenToWorldPoint(Input.mousePosition);
-			Vector2 vs2 = new Vector2(vs.x, vs.y);
-			touchUp = Physics2D.OverlapPoint(vs2);
+			Vector2 touchPos = cm.ScreenToWorldPoint(Input.mousePosition);
+			touchUp = Physics2D.OverlapPoint(touchPos);
 
 			if (touchUp != null)
 			{
@@ -514,10 +513,10 @@ public class BossManager : MonoBehaviour
 		bMouseButtonDown = false;
 		// Normalized, so the throw speed depends only on attackSpeed, not on how far the finger
 		// dragged.
-		Vector2 shPos = (new Vector2(wp.x, wp.y) - new Vector2(skPos.x, skPos.y)).normalized;
+		Vector2 throwDir = (new Vector2(wp.x, wp.y) - new Vector2(skPos.x, skPos.y)).normalized;
 		if (touchUp != null)
 		{
-			touchUp.GetComponent<BossShurikenMove>().Num(true, shPos, Random.Range(0, 2));
+			touchUp.GetComponent<BossShurikenMove>().Num(true, throwDir, Random.Range(0, 2));
 			// Marked FlyAfter so it cannot be grabbed again in flight.
 			touchUp.gameObject.layer = LayerMask.NameToLayer("FlyAfter");
 		}
@@ -532,10 +531,10 @@ public class BossManager : MonoBehaviour
 	public void SceneMove()
 	{
 		GameObject objTransition = (GameObject)Resources.Load("Transitions/SMNinjaTransition");
-		GameObject objTransitionGO = Instantiate(objTransition) as GameObject;
+		GameObject objTransitionGO = Instantiate(objTransition);
 		SMTransition objSMTransition = objTransitionGO.GetComponent<SMTransition>();
 		objSMTransition.screenId = "MainScene";
-		((GraphicRaycaster)cavas.GetComponent<GraphicRaycaster>()).enabled = false;
+		cavas.GetComponent<GraphicRaycaster>().enabled = false;
 	}
 
 	public IEnumerator DeleteObj(GameObject obj, float time)

@@ -193,8 +193,8 @@ public class BossShurikenMove : MonoBehaviour
 				{
 					if (touchDown[j] != null)
 					{
-						Vector2 shPos = (new Vector2(touchDown[j].GetComponentInParent<Transform>().transform.position.x, touchDown[j].GetComponentInParent<Transform>().transform.position.y) - new Vector2(transform.position.x, transform.position.y)).normalized;
-						Num(true, shPos, Random.Range(0, 2));
+						Vector2 bounceDir = (new Vector2(touchDown[j].GetComponentInParent<Transform>().transform.position.x, touchDown[j].GetComponentInParent<Transform>().transform.position.y) - new Vector2(transform.position.x, transform.position.y)).normalized;
+						Num(true, bounceDir, Random.Range(0, 2));
 						// Cleared so the array does not hold colliders until the next hit.
 						touchDown = null;
 						return;
@@ -232,8 +232,8 @@ public class BossShurikenMove : MonoBehaviour
 				{
 					if (touchDown[j] != null)
 					{
-						Vector2 shPos = (new Vector2(touchDown[j].GetComponentInParent<Transform>().transform.position.x, touchDown[j].GetComponentInParent<Transform>().transform.position.y) - new Vector2(transform.position.x, transform.position.y)).normalized;
-						Num(true, shPos, Random.Range(0, 2));
+						Vector2 bounceDir = (new Vector2(touchDown[j].GetComponentInParent<Transform>().transform.position.x, touchDown[j].GetComponentInParent<Transform>().transform.position.y) - new Vector2(transform.position.x, transform.position.y)).normalized;
+						Num(true, bounceDir, Random.Range(0, 2));
 						touchDown = null;
 						return;
 					}

@@ -111,9 +111,9 @@ public class MiniGameManager : MonoBehaviour
 
     public void CountPlus(string tag, int num)
     {
-        int check = ObscuredPrefs.GetInt(tag, 0);
-        check = check + num;
-        ObscuredPrefs.SetInt(tag, check);
+        int count = ObscuredPrefs.GetInt(tag, 0);
+        count = count + num;
+        ObscuredPrefs.SetInt(tag, count);
         ObscuredPrefs.Save();
     }
     /// <summary>
@@ -223,20 +223,20 @@ public class MiniGameManager : MonoBehaviour
         gameOver = true;
         createButton.interactable = false;
 
-        foreach (var test in gameObjectList)
+        foreach (var star in gameObjectList)
         {
             // Reads the kind number from the tag starting at index 8: two digits when the tag is
             // longer than 9 characters, otherwise the rest. Tags must follow that layout or
             // int.Parse throws.
-            if (test.tag.Length > 9)
+            if (star.tag.Length > 9)
             {
                 list.Add(
-                int.Parse(test.tag.Substring(8, 2)));
+                int.Parse(star.tag.Substring(8, 2)));
             }
             else
             {
                 list.Add(
-                int.Parse(test.tag.Substring(8)));
+                int.Parse(star.tag.Substring(8)));
             }
         }
         resultPopup.SetActive(true);
@@ -357,11 +357,11 @@ public class MiniGameManager : MonoBehaviour
 
                                     // Uses obj[j + 1], so merging the last kind in obj goes past
                                     // the array's end.
-                                    GameObject newGameObject = Instantiate(obj[j + 1], touchUp.transform.position, Quaternion.identity) as GameObject;
+                                    GameObject newGameObject = Instantiate(obj[j + 1], touchUp.transform.position, Quaternion.identity);
 
                                     gameObjectList.Add(newGameObject);
-                                    GameObject partcle = Instantiate(particleObj, touchUp.transform.position , Quaternion.Euler(new Vector3(1,1, UnityEngine.Random.Range(0, 361)))) as GameObject;
-                                    Destroy(partcle.gameObject, 2);
+                                    GameObject particle = Instantiate(particleObj, touchUp.transform.position , Quaternion.Euler(new Vector3(1,1, UnityEngine.Random.Range(0, 361))));
+                                    Destroy(particle.gameObject, 2);
                                     mgsm.ShurikenCreateSound();
                                     // Returns after the first merge so one release never merges
                                     // more than one pair.
@@ -395,7 +395,7 @@ public class MiniGameManager : MonoBehaviour
 
                 // Every 0.4 seconds a base-kind star is added while fewer than ten are counted;
                 // this loop does not check gameOver.
-                GameObject newGameObject = Instantiate(obj[0], createPos.position, Quaternion.identity) as GameObject;
+                GameObject newGameObject = Instantiate(obj[0], createPos.position, Quaternion.identity);
 
                 gameObjectList.Add(newGameObject);
 
@@ -422,7 +422,7 @@ public class MiniGameManager : MonoBehaviour
             {
                 return;
             }
-            GameObject newGameObject = Instantiate(obj[0], createPos.position, Quaternion.identity) as GameObject;
+            GameObject newGameObject = Instantiate(obj[0], createPos.position, Quaternion.identity);
 
             gameObjectList.Add(newGameObject);
 
@@ -443,8 +443,8 @@ public class MiniGameManager : MonoBehaviour
 
     public void MainSceneMove()
     {
-        GameObject obj = (GameObject)Resources.Load("Transitions/SMNinjaTransition");
-        GameObject transition = Instantiate<GameObject>(obj);
+        GameObject transitionPrefab = (GameObject)Resources.Load("Transitions/SMNinjaTransition");
+        GameObject transition = Instantiate<GameObject>(transitionPrefab);
         SMTransition smTransition = transition.GetComponent<SMTransition>();
         smTransition.screenId = "MainScene";
 
