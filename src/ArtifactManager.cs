@@ -30,10 +30,10 @@ public class ArtifactManager : MonoBehaviour
     public Text miniGameCollTimeText;
     void Start()
     {
-        int tiemString = ObscuredPrefs.GetInt("ArtifactMiniGameTime", 0);
+        int miniGameTimeReduction = ObscuredPrefs.GetInt("ArtifactMiniGameTime", 0);
         // Cooldown in seconds shortened by a percentage: at 10% it is 600 - 60 = 540, shown as
         // 09:00.
-        int miniGameTime = 600 - (600 * tiemString / 100);
+        int miniGameTime = 600 - (600 * miniGameTimeReduction / 100);
         float miniGameminutes = Mathf.FloorToInt(miniGameTime / 60);
         float miniGameseconds = miniGameTime % 60;
         miniGameText.text = "미니게임에 입장하시겠습니까?" +"\n"+ string.Format("{0:00}:{1:00}", miniGameminutes, miniGameseconds) + " 마다 입장 가능합니다";
@@ -79,15 +79,15 @@ public class ArtifactManager : MonoBehaviour
     /// </summary>
     public void ArtifactBuyPanel()
     {
-        int t = 0;
+        int filledSlots = 0;
         for (int i = 0; i < artifactSprite.Length; i++)
         {
             if ((ObscuredInt)ObscuredPrefs.GetInt("Artifact" + i, 1000) != 1000)
             {
-                t += 1;
+                filledSlots += 1;
             }
         }
-        artifactBuyPanelTr.sizeDelta = new Vector2(1064, 1550 + (200 * (t-6)));
+        artifactBuyPanelTr.sizeDelta = new Vector2(1064, 1550 + (200 * (filledSlots-6)));
     }
 
     /// <summary>
@@ -100,11 +100,11 @@ public class ArtifactManager : MonoBehaviour
         {
             pf.CountSub("RUBY", 200);
             pf.RubyTextUpdate();
-            bool once = true;
+            bool keepDrawing = true;
             // This first draw is always replaced by the draw inside the loop.
             int random = Random.Range(0, artifactSprite.Length);
             sm.LevelUpSound();
-            while (once)
+            while (keepDrawing)
             {
                 random = Random.Range(0, artifactSprite.Length);
                 for (int i = 0; i < artifactSprite.Length; i++)
@@ -131,7 +131,7 @@ public class ArtifactManager : MonoBehaviour
                                 artifactBtn.interactable = false;
                             }
                                 
-                            once = false;
+                            keepDrawing = false;
                             break;
                         }
                     }
@@ -142,7 +142,7 @@ public class ArtifactManager : MonoBehaviour
                         ArtifactPrefs((ObscuredInt)ObscuredPrefs.GetInt("Artifact" + i, 1000), (ObscuredInt)ObscuredPrefs.GetInt("ArtifactD" + i, 0));
                         ArtifactPanel();
                         ArtifactDogamOn(random);
-                        once = false;
+                        keepDrawing = false;
                         break;
                     }
                 }
@@ -205,39 +205,39 @@ public class ArtifactManager : MonoBehaviour
     {
         if (s == 0)
         {
-            artifactText[i].text = "<size=45>" + artifactName[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " " + artifactInfo[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)];
+            artifactText[i].text = "<size=45>" + artifactName[ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " " + artifactInfo[ObscuredPrefs.GetInt("Artifact" + i, 1000)];
         }
         else if (s == 1)
         {
-            artifactText[i].text = "<size=45>" + artifactName[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 10) + "%" + " " + artifactInfo[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)];
+            artifactText[i].text = "<size=45>" + artifactName[ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 10) + "%" + " " + artifactInfo[ObscuredPrefs.GetInt("Artifact" + i, 1000)];
         }
         else if (s == 2)
         {
-            artifactText[i].text = "<size=45>" + artifactName[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 10) + "%" + " " + artifactInfo[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)];
+            artifactText[i].text = "<size=45>" + artifactName[ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 10) + "%" + " " + artifactInfo[ObscuredPrefs.GetInt("Artifact" + i, 1000)];
         }
         else if (s == 3)
         {
-            artifactText[i].text = "<size=45>" + artifactName[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "+" + ((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) + "%" + " " + artifactInfo[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)];
+            artifactText[i].text = "<size=45>" + artifactName[ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "+" + (ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) + "%" + " " + artifactInfo[ObscuredPrefs.GetInt("Artifact" + i, 1000)];
         }
         else if (s == 4)
         {
-            artifactText[i].text = "<size=45>" + artifactName[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "-" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 2) + "%" + " " + artifactInfo[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)];
+            artifactText[i].text = "<size=45>" + artifactName[ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "-" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 2) + "%" + " " + artifactInfo[ObscuredPrefs.GetInt("Artifact" + i, 1000)];
         }
         else if (s == 5)
         {
-            artifactText[i].text = "<size=45>" + artifactName[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 2) + "%" + " " + artifactInfo[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)];
+            artifactText[i].text = "<size=45>" + artifactName[ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 2) + "%" + " " + artifactInfo[ObscuredPrefs.GetInt("Artifact" + i, 1000)];
         }
         else if (s == 6)
         {
-            artifactText[i].text = "<size=45>" + artifactName[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "-" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 3) + "%" + " " + artifactInfo[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)];
+            artifactText[i].text = "<size=45>" + artifactName[ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "-" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 3) + "%" + " " + artifactInfo[ObscuredPrefs.GetInt("Artifact" + i, 1000)];
         }
         else if (s == 7)
         {
-            artifactText[i].text = "<size=45>" + artifactName[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "-" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 2) + "%" + " " + artifactInfo[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)];
+            artifactText[i].text = "<size=45>" + artifactName[ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "-" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 2) + "%" + " " + artifactInfo[ObscuredPrefs.GetInt("Artifact" + i, 1000)];
         }
         else if (s == 8)
         {
-            artifactText[i].text = "<size=45>" + artifactName[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + (((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "+" + ((int)ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) + "%" + " " + artifactInfo[(int)ObscuredPrefs.GetInt("Artifact" + i, 1000)];
+            artifactText[i].text = "<size=45>" + artifactName[ObscuredPrefs.GetInt("Artifact" + i, 1000)] + "</size>" + "\n" + "+" + ((ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) * 5) + "%" + " 모든 표창 공격력 증가" + "\n" + "+" + (ObscuredPrefs.GetInt("ArtifactD" + i, 0) + 1) + "%" + " " + artifactInfo[ObscuredPrefs.GetInt("Artifact" + i, 1000)];
         }
     }
 
@@ -290,8 +290,8 @@ public class ArtifactManager : MonoBehaviour
             // The cooldown texts are rebuilt here so a purchase shows the new cooldown at once: at
             // lv 4 the reduction is 10%, which gives 09:00.
             ObscuredPrefs.SetInt("ArtifactMiniGameTime", (lv + 1) * 2);
-            int tiemString = ObscuredPrefs.GetInt("ArtifactMiniGameTime", 0);
-            int miniGameTime = 600 - (600 * tiemString / 100);
+            int miniGameTimeReduction = ObscuredPrefs.GetInt("ArtifactMiniGameTime", 0);
+            int miniGameTime = 600 - (600 * miniGameTimeReduction / 100);
             float miniGameminutes = Mathf.FloorToInt(miniGameTime / 60);
             float miniGameseconds = miniGameTime % 60;
             miniGameText.text = "미니게임에 임장하시겠습니까?" + "\n" + string.Format("{0:00}:{1:00}", miniGameminutes, miniGameseconds) + " 마다 입장 가능합니다";

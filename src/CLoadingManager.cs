@@ -34,7 +34,7 @@ public class CLoadingManager : MonoBehaviour
         shuriken.Rotate(Vector3.back * 2000f * Time.deltaTime);
         // Scales progress to percent, e.g. (0.9 + 0.1) * 100 = 100 once loading holds.
         float progress = (ao.progress + 0.1f) * 100;
-        if (!ao.isDone && progress >= (float)1)
+        if (!ao.isDone && progress >= 1)
         {
             if (isEnd)
             {

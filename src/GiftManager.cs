@@ -46,7 +46,6 @@ public class GiftManager : MonoBehaviour
     {
         for(int i = 0; i < giftBtn.Length; i++)
         {
-            ObscuredBool temp = (ObscuredBool)ObscuredPrefs.GetBool("Gift" + i, false);
             if (!ObscuredPrefs.GetBool("Gift" + i, false))
             {
                 giftBtn[i].interactable = true;
@@ -71,10 +70,10 @@ public class GiftManager : MonoBehaviour
     }
     public void RubyCreate(Transform t, int count)
     {
-        GameObject ruby1 = Instantiate(ruby, t.position, Quaternion.identity) as GameObject;
+        GameObject newRuby = Instantiate(ruby, t.position, Quaternion.identity);
         // The gem flies to the counter in 0.5 s, and ItemManager's coroutine is given the same
         // duration and the amount.
-        ruby1.transform.DOMove(im.rubyUiTr.position, 0.5f);
-        StartCoroutine(im.rubyCtrl(ruby1, 0.5f, count));
+        newRuby.transform.DOMove(im.rubyUiTr.position, 0.5f);
+        StartCoroutine(im.rubyCtrl(newRuby, 0.5f, count));
     }
 }

@@ -106,8 +106,8 @@ public class MainButton : MonoBehaviour
         MoreGameCheck();
         // Only the interactable state is restored here. The cooldown label stays unset until
         // TimeCount's first tick, about one second after the menu opens.
-        bool bTime = ObscuredPrefs.GetBool("MiniGame", false);
-        if (bTime)
+        bool miniGameOnCooldown = ObscuredPrefs.GetBool("MiniGame", false);
+        if (miniGameOnCooldown)
         {
             miniGameStartBtn.interactable = false;
         }

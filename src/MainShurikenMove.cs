@@ -249,11 +249,11 @@ public class MainShurikenMove : MonoBehaviour
             if (fastGrow >= 1)
             {
                 int percent = ObscuredPrefs.GetInt("FASTGROWPERSENT", 0);
-                int artiFactfastGrow = ObscuredPrefs.GetInt("ArtifactFastGrow", 0);
+                int artifactFastGrow = ObscuredPrefs.GetInt("ArtifactFastGrow", 0);
                 // r is 1..100, so the skip chance is (percent + artifact bonus)%, e.g. 30 + 10
                 // gives 40 of 100 rolls.
                 int r = Random.Range(1, 101);
-                if (percent + artiFactfastGrow >= r)
+                if (percent + artifactFastGrow >= r)
                 {
                     bool fastGrowOnOff = ObscuredPrefs.GetBool("FASTGROWONOFF", true);
                     // When the player has switched the skip off, the roll is ignored and a normal
@@ -305,7 +305,7 @@ public class MainShurikenMove : MonoBehaviour
     {
 
         // Instantiate(원본, 생성할 위치, 생성될 오브젝트의 회전 축 값)
-        newShuriken = Instantiate(pf.shurikenPrefab[shurikenPrefabs + 1], newPos, Quaternion.identity) as GameObject;
+        newShuriken = Instantiate(pf.shurikenPrefab[shurikenPrefabs + 1], newPos, Quaternion.identity);
         pf.shurikenList.Add(newShuriken);
         // The per-tier counter key uses the same +1 offset as the prefab index.
         pf.CountPlus("Shuriken" + (shurikenPrefabs + 1), 1);
@@ -329,7 +329,7 @@ public class MainShurikenMove : MonoBehaviour
 
     public void Smoke(GameObject p,Vector2 pos)
     {
-        GameObject particle = Instantiate(p, pos, Quaternion.identity) as GameObject;
+        GameObject particle = Instantiate(p, pos, Quaternion.identity);
         // The particle is destroyed after two seconds so effects do not pile up.
         Destroy(particle.gameObject, 2.0f);
     }

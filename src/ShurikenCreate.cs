@@ -99,15 +99,15 @@ public class ShurikenCreate : MonoBehaviour
                 pf.CountSub("CREATECOUNT", 1);
                 createCount = (ObscuredPrefs.GetInt("CREATECOUNT", 0));
 
-                GameObject tmpShuriken;
+                GameObject newShuriken;
                 // Spawns at createPos, then flies to a random point in x -2 to 2.5, y -2 to 0.4
                 // while spinning 800 degrees over 0.5 to 0.9 seconds.
-                tmpShuriken = Instantiate(shuriken0, new Vector2(createPos.position.x, createPos.position.y), Quaternion.identity) as GameObject;
+                newShuriken = Instantiate(shuriken0, new Vector2(createPos.position.x, createPos.position.y), Quaternion.identity);
                 float randomTime = Random.Range(0.5f, 0.9f);
-                tmpShuriken.transform.DOMove(new Vector2(Random.Range(-2f, 2.5f), Random.Range(-2f, 0.4f)), randomTime);
-                tmpShuriken.transform.DOLocalRotate(Vector3.forward * 800, randomTime, RotateMode.FastBeyond360);
+                newShuriken.transform.DOMove(new Vector2(Random.Range(-2f, 2.5f), Random.Range(-2f, 0.4f)), randomTime);
+                newShuriken.transform.DOLocalRotate(Vector3.forward * 800, randomTime, RotateMode.FastBeyond360);
 
-                pf.shurikenList.Add(tmpShuriken);
+                pf.shurikenList.Add(newShuriken);
                 // Counts under the fixed key Shuriken0, unlike the test variant, which counts
                 // under the spawned object's tag.
                 pf.CountPlus("Shuriken0", 1);
@@ -120,11 +120,11 @@ public class ShurikenCreate : MonoBehaviour
 
                 // The BOOL-plus-tag flag makes the collection entry get created only the first
                 // time a kind appears.
-                bool checkAlreadyCreate = ObscuredPrefs.GetBool("BOOL" + tmpShuriken.tag, false);
+                bool checkAlreadyCreate = ObscuredPrefs.GetBool("BOOL" + newShuriken.tag, false);
                 if (checkAlreadyCreate == false)
                 {
                     checkAlreadyCreate = true;
-                    ObscuredPrefs.SetBool("BOOL" + tmpShuriken.tag, checkAlreadyCreate);
+                    ObscuredPrefs.SetBool("BOOL" + newShuriken.tag, checkAlreadyCreate);
                     ObscuredPrefs.Save();
                     pf.DogamCreate();
                 }
@@ -185,14 +185,14 @@ public class ShurikenCreate : MonoBehaviour
                 createCount = (ObscuredPrefs.GetInt("CREATECOUNT", 0));
 
 
-                GameObject tmpShuriken;
-                tmpShuriken = Instantiate(shuriken0, new Vector2(createPos.position.x, createPos.position.y), Quaternion.identity) as GameObject;
+                GameObject newShuriken;
+                newShuriken = Instantiate(shuriken0, new Vector2(createPos.position.x, createPos.position.y), Quaternion.identity);
                 float randomTime = Random.Range(0.5f, 0.9f);
-                tmpShuriken.transform.DOMove(new Vector2(Random.Range(-2f, 2.5f), Random.Range(-2f, 1.85f)), randomTime);
-                tmpShuriken.transform.DOLocalRotate(Vector3.forward * 800, randomTime, RotateMode.FastBeyond360);
+                newShuriken.transform.DOMove(new Vector2(Random.Range(-2f, 2.5f), Random.Range(-2f, 1.85f)), randomTime);
+                newShuriken.transform.DOLocalRotate(Vector3.forward * 800, randomTime, RotateMode.FastBeyond360);
 
-                pf.shurikenList.Add(tmpShuriken);
-                pf.CountPlus(tmpShuriken.tag, 1);
+                pf.shurikenList.Add(newShuriken);
+                pf.CountPlus(newShuriken.tag, 1);
                 pf.shurikenCount++;
 
                 pf.ShurikenCountText();
@@ -200,11 +200,11 @@ public class ShurikenCreate : MonoBehaviour
                 CreateTextUpdate();
                 sm.CreateSound();
 
-                bool checkAlreadyCreate = ObscuredPrefs.GetBool("BOOL" + tmpShuriken.tag, false);
+                bool checkAlreadyCreate = ObscuredPrefs.GetBool("BOOL" + newShuriken.tag, false);
                 if (checkAlreadyCreate == false)
                 {
                     checkAlreadyCreate = true;
-                    ObscuredPrefs.SetBool("BOOL" + tmpShuriken.tag, checkAlreadyCreate);
+                    ObscuredPrefs.SetBool("BOOL" + newShuriken.tag, checkAlreadyCreate);
                     ObscuredPrefs.Save();
                     pf.DogamCreate();
                 }
