@@ -257,15 +257,15 @@ public class GoogleManager : MonoBehaviour {
         int monsterCounts = ObscuredPrefs.GetInt("RankMonsterCount", 0);
         int throwCounts = ObscuredPrefs.GetInt("RankThrowCount", 0);
         int timeCounts = ObscuredPrefs.GetInt("RankTimeCount", 0);
-        int temp = 0;
+        int ownedShurikenLevels = 0;
         // Sums (level + 1) over the first 24 shuriken slots that are owned. For example, owned
         // slot 0 at ShurikenLV 2 plus owned slot 3 at ShurikenLV 0 gives 3 + 1 = 4.
         for (int i = 0; i < 24; i++)
         {
-            bool ischecked = ObscuredPrefs.GetBool("BOOLShuriken" + i, false);
-            if (ischecked)
+            bool isOwned = ObscuredPrefs.GetBool("BOOLShuriken" + i, false);
+            if (isOwned)
             {
-                temp += ObscuredPrefs.GetInt("ShurikenLV" + i, 0) + 1;
+                ownedShurikenLevels += ObscuredPrefs.GetInt("ShurikenLV" + i, 0) + 1;
             }
         }
         Social.ReportScore(shurikenCounts, leaderboard_1, (bool success) => {
@@ -280,7 +280,7 @@ public class GoogleManager : MonoBehaviour {
         Social.ReportScore(timeCounts, leaderboard_4, (bool success) => {
 
         });
-        Social.ReportScore(temp, leaderboard_5, (bool success) => {
+        Social.ReportScore(ownedShurikenLevels, leaderboard_5, (bool success) => {
 
         });
         // The cast assumes PlayGamesPlatform is the active social platform. It is only made active
@@ -360,27 +360,27 @@ public class GoogleManager : MonoBehaviour {
     /// </summary>
     private void ValueCut(string s)
     {
-        string[] tempStr = s.Split('@');
-        for (int i = 0; i < tempStr.Length; i++)
+        string[] entries = s.Split('@');
+        for (int i = 0; i < entries.Length; i++)
         {
-            string[] tempStr2 = tempStr[i].Split('#');
-            switch (tempStr2[0])
+            string[] fields = entries[i].Split('#');
+            switch (fields[0])
             {
 
                 case "LONG":
                     // Each value is parsed with the current culture, floats with the invariant one.
                     // A value that fails to parse throws, and the remaining entries are not applied.
-                    ObscuredPrefs.SetLong(tempStr2[1], long.Parse(tempStr2[2]));
+                    ObscuredPrefs.SetLong(fields[1], long.Parse(fields[2]));
                     break;
                 case "INT":
-                    ObscuredPrefs.SetInt(tempStr2[1], int.Parse(tempStr2[2]));
+                    ObscuredPrefs.SetInt(fields[1], int.Parse(fields[2]));
                     break;
                 case "FLOAT":
-                    ObscuredPrefs.SetFloat(tempStr2[1], float.Parse(tempStr2[2], CultureInfo.InvariantCulture));
+                    ObscuredPrefs.SetFloat(fields[1], float.Parse(fields[2], CultureInfo.InvariantCulture));
                     break;
 
                 case "BOOL":
-                    ObscuredPrefs.SetBool(tempStr2[1], bool.Parse(tempStr2[2]));
+                    ObscuredPrefs.SetBool(fields[1], bool.Parse(fields[2]));
                     break;
             }
             // Saves after every entry, so the keys applied before a parse failure stay written.
@@ -579,7 +579,7 @@ public class GoogleManager : MonoBehaviour {
         InitStart();
         // Assigned after InitStart, because InitStart would otherwise overwrite it with a fresh
         // GameData.
-        slot0.Data = ValueAdd().ToString();
+        slot0.Data = ValueAdd();
         isSaving = true;
 
         ((PlayGamesPlatform)Social.Active).SavedGame.ShowSelectSavedGameUI("Select Slot to Save",

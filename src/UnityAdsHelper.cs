@@ -49,10 +49,10 @@ public class UnityAdsHelper : MonoBehaviour
         // Restores locks from the last session; countdowns resume from the saved value.
         for (int i = 0; i < BtnArr.Length; i++)
         {
-            bool temp = ObscuredPrefs.GetBool("ADS" + i, false);
+            bool isLocked = ObscuredPrefs.GetBool("ADS" + i, false);
             adsNum = i;
 
-            if (temp == true)
+            if (isLocked == true)
             {
                 BtnArr[i].interactable = false;
                 BtnArr2[i].SetActive(true);
@@ -89,15 +89,15 @@ public class UnityAdsHelper : MonoBehaviour
             {
                 rubyText[0].text = "무료";
                 rubyText[1].text = "무료";
-                bool temp = ObscuredPrefs.GetBool("ADS" + 0, false);
+                bool coinAdLocked = ObscuredPrefs.GetBool("ADS" + 0, false);
                 // A button still cooling down stays locked even when an ad is ready.
-                if (temp == false)
+                if (coinAdLocked == false)
                 {
                     BtnArr[0].interactable = true;
                     BtnArr2[0].SetActive(false);
                 }
-                bool temp2 = ObscuredPrefs.GetBool("ADS" + 1, false);
-                if (temp2 == false)
+                bool rubyAdLocked = ObscuredPrefs.GetBool("ADS" + 1, false);
+                if (rubyAdLocked == false)
                 {
                     BtnArr[1].interactable = true;
                     BtnArr2[1].SetActive(false);
@@ -127,8 +127,8 @@ public class UnityAdsHelper : MonoBehaviour
             yield return new WaitForSeconds(1.0f);
 
 
-            bool temp = ObscuredPrefs.GetBool("ADS" + 0, false);
-            if (temp == true)
+            bool coinAdLocked = ObscuredPrefs.GetBool("ADS" + 0, false);
+            if (coinAdLocked == true)
             {
                 ObscuredInt timeCountCoin = (ObscuredInt)ObscuredPrefs.GetInt("ADSTIMECOUNT" + 0, 300);
                 timeCountCoin -= 1;
@@ -150,8 +150,8 @@ public class UnityAdsHelper : MonoBehaviour
                 ObscuredPrefs.Save();
             }
 
-            bool temp2 = ObscuredPrefs.GetBool("ADS" + 1, false);
-            if (temp2 == true)
+            bool rubyAdLocked = ObscuredPrefs.GetBool("ADS" + 1, false);
+            if (rubyAdLocked == true)
             {
                 ObscuredInt timeCountDia = (ObscuredInt)ObscuredPrefs.GetInt("ADSTIMECOUNT" + 1, 300);
                 timeCountDia -= 1;
@@ -175,22 +175,22 @@ public class UnityAdsHelper : MonoBehaviour
     /// <summary>
     /// Shows the saved count as mm:ss, e.g. 125 becomes 02:05.
     /// </summary>
-    public void TextCreate(int num, int timeCount)
+    public void TextCreate(int btnIndex, int timeCount)
     {
-        if (num == 0)
+        if (btnIndex == 0)
         {
-            minute = Mathf.FloorToInt(ObscuredPrefs.GetInt("ADSTIMECOUNT" + num, 300) / 60);
-            second = ObscuredPrefs.GetInt("ADSTIMECOUNT" + num, 300) % 60;
+            minute = Mathf.FloorToInt(ObscuredPrefs.GetInt("ADSTIMECOUNT" + btnIndex, 300) / 60);
+            second = ObscuredPrefs.GetInt("ADSTIMECOUNT" + btnIndex, 300) % 60;
 
-            BtnText[num].text = "<s" + "ize=45>" + "5분동안 골드 2배" + "</size>" + "\n" +
+            BtnText[btnIndex].text = "<s" + "ize=45>" + "5분동안 골드 2배" + "</size>" + "\n" +
                                                "쿨타임 " + string.Format("{0:00}:{1:00}", minute, second) + "\n" +
                                                "골드 2배를 위해 광고시청";
         }
-        else if (num == 1)
+        else if (btnIndex == 1)
         {
-            minute = Mathf.FloorToInt(ObscuredPrefs.GetInt("ADSTIMECOUNT" + num, 300) / 60);
-            second = ObscuredPrefs.GetInt("ADSTIMECOUNT" + num, 300) % 60;
-            BtnText[num].text = "<s" + "ize=45>" + "루비 5개 받기" + "</size>" + "\n" +
+            minute = Mathf.FloorToInt(ObscuredPrefs.GetInt("ADSTIMECOUNT" + btnIndex, 300) / 60);
+            second = ObscuredPrefs.GetInt("ADSTIMECOUNT" + btnIndex, 300) % 60;
+            BtnText[btnIndex].text = "<s" + "ize=45>" + "루비 5개 받기" + "</size>" + "\n" +
                                                     "쿨타임 " + string.Format("{0:00}:{1:00}", minute, second) + "\n" +
                                                     "루비 5개를 위해 광고시청";
         }
@@ -274,8 +274,8 @@ public class UnityAdsHelper : MonoBehaviour
     /// <summary>
     /// Picks the reward for the next ShowRewardedAd; call it first.
     /// </summary>
-    public void AdsBtn(int num)
+    public void AdsBtn(int btnIndex)
     {
-        adsNum = num;
+        adsNum = btnIndex;
     }
 }
