@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 3: make, merge and upgrade stars, the shop, timed items, tutorial, language, cheats.</summary>
+    /// <summary>Make, merge and upgrade stars, the shop, timed items, tutorial, language, cheats.</summary>
     public class MainJobsTests
     {
         // Restored stars fill the top row from the highest tier down: x -0.8, -0.5, -0.2, ... at y 2.2.

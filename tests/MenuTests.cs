@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 4: the main scene's menus and side systems, driven as a player does.</summary>
+    /// <summary>The main scene's menus and side systems, driven as a player does.</summary>
     public class MenuTests
     {
 
