@@ -204,16 +204,16 @@ public class QuestManager : MonoBehaviour
         // Counts are read back from storage every time, so the text and gauges always reflect what
         // CountPlus and CountSub saved.
         int basicShurikenCount = ObscuredPrefs.GetInt("QuestBasicShurikenCount", 0);
-        int intermediate = ObscuredPrefs.GetInt("QuestIntermediateShurikenCount", 0);
-        int advanced = ObscuredPrefs.GetInt("QuestAdvancedShurikenCount", 0);
+        int intermediateShurikenCount = ObscuredPrefs.GetInt("QuestIntermediateShurikenCount", 0);
+        int advancedShurikenCount = ObscuredPrefs.GetInt("QuestAdvancedShurikenCount", 0);
 
         shurikeBasicText.text = basicShurikenCount + "/ 50";
-        shurikenIntermediateText.text = intermediate + "/ 200";
-        shurikenAdvancedText.text = advanced + "/ 800";
+        shurikenIntermediateText.text = intermediateShurikenCount + "/ 200";
+        shurikenAdvancedText.text = advancedShurikenCount + "/ 800";
 
         shurikenBasicGageBar.fillAmount = (float)basicShurikenCount / 50;
-        shurikenIntermediateGageBar.fillAmount = (float)intermediate / 200;
-        shurikenAdvancedGageBar.fillAmount = (float)advanced / 800;
+        shurikenIntermediateGageBar.fillAmount = (float)intermediateShurikenCount / 200;
+        shurikenAdvancedGageBar.fillAmount = (float)advancedShurikenCount / 800;
 
         // A claim is possible only at or above the target. Below it the button is disabled and the
         // off overlay is shown.
@@ -228,7 +228,7 @@ public class QuestManager : MonoBehaviour
             shurikenBasicBtnOff.SetActive(true);
         }
 
-        if (intermediate >= 200) 
+        if (intermediateShurikenCount >= 200) 
         {//Material off
             shurikenIntermediateBtn.interactable = true;
             shurikenIntermediateBtnOff.SetActive(false);
@@ -239,7 +239,7 @@ public class QuestManager : MonoBehaviour
             shurikenIntermediateBtnOff.SetActive(true);
         }
 
-        if (advanced >= 800) 
+        if (advancedShurikenCount >= 800) 
         {//Material off
             shurikenAdvancedBtn.interactable = true;
             shurikenAdvancedBtnOff.SetActive(false);
@@ -273,8 +273,8 @@ public class QuestManager : MonoBehaviour
 
     public void ShurikenIntermediateButton()
     {
-        int intermediate = ObscuredPrefs.GetInt("QuestIntermediateShurikenCount", 0);
-        if (intermediate >= 200) 
+        int intermediateShurikenCount = ObscuredPrefs.GetInt("QuestIntermediateShurikenCount", 0);
+        if (intermediateShurikenCount >= 200) 
         {
             pf.CountSub("QuestIntermediateShurikenCount", 200);
             QuestShurikenCountUp();
@@ -286,8 +286,8 @@ public class QuestManager : MonoBehaviour
 
     public void ShurikenAdvancedButton()
     {
-        int advanced = ObscuredPrefs.GetInt("QuestAdvancedShurikenCount", 0);
-        if (advanced >= 800) 
+        int advancedShurikenCount = ObscuredPrefs.GetInt("QuestAdvancedShurikenCount", 0);
+        if (advancedShurikenCount >= 800) 
         {
             pf.CountSub("QuestAdvancedShurikenCount", 800);
             QuestShurikenCountUp();
